@@ -1,0 +1,5 @@
+using BRADERA.Win32API;
+
+namespace BRADERA.GUI
+{
+}
