@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace BRADERA
@@ -9,6 +10,14 @@ namespace BRADERA
     {
         public EntryPoint()
         {    
+        }
+
+        [STAThread]
+        static void Main(string[] args)
+        {
+            CommandInfo info = new CommandInterpreter(args).Process();
+            App app = new App();
+            Application.Run(new ChatForm(app, info));
         }
     }
 }

@@ -1,4 +1,3 @@
-using BRADERA.UserControl;
 using BRADERA.Script;
 
 namespace BRADERA

@@ -8,7 +8,6 @@ using System.Diagnostics;
 using System.Xml;
 
 using BRADERA.PacketProcess;
-using BRADERA.PacketData;
 using BRADERA.Win32API;
 using BRADERA.Script;
 

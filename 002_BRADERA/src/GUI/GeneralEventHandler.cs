@@ -7,8 +7,6 @@ namespace BRADERA.GUI
 	using System.Threading;
 	using System.Timers;
 
-	using BRADERA.GUI.MainWindow;
-	using BRADERA.GUI.SubWindow;
 	using BRADERA.PacketProcess;
 
 	

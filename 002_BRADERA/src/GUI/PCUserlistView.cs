@@ -32,7 +32,7 @@ namespace BRADERA.GUI
 		#endregion
 
 		#region コンストラクタ
-		public PCUserlistView( TextBoxBase ChatViewBox , BRADERA.GUI.App app , Form chatForm )
+		public PCUserlistView( TextBoxBase ChatViewBox , BRADERA.App app , Form chatForm )
 			:base( ChatViewBox , app , chatForm )
 		{
 			//UserListViewのプロパティの設定を行う

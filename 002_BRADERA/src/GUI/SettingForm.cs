@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using BRADERA;
 using BRADERA.HLIconExtractor;
 using BRADERA.DOC;
-using BRADERA.NET.ACT.MsgLog;
 
 namespace BRADERA.GUI
 {

@@ -2,7 +2,6 @@ namespace BRADERA.GUI
 {
     using BRADERA.DOC;
     using BRADERA.PacketProcess;
-    using BRADERA.Protocol;
     using System;
     using System.ComponentModel;
     using System.Drawing;

@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using BRADERA.DOC;
 using BRADERA.PacketProcess;
+using BRADERA.TrackerProtocol;
 using System.Resources;
 
 namespace BRADERA.GUI{

@@ -9,7 +9,7 @@ namespace BRADERA.GUI
 	public class UserListBox : AbstractUserListBox
 	{
 		#region コンストラクタ
-		public UserListBox( TextBoxBase ChatViewBox , BRADERA.GUI.App app , Form chatForm )
+		public UserListBox( TextBoxBase ChatViewBox , BRADERA.App app , Form chatForm )
 			:base( ChatViewBox , app , chatForm )
 		{
 			//userListManagerの作成

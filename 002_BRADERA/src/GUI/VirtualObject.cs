@@ -4,14 +4,10 @@ using System.Drawing;
 using System.Net.Sockets;
 using System.Media;
 
-using BRADERA.EventChannel;
 using BRADERA.DOC;
-using BRADERA.NetUtility;
 using BRADERA;
-using BRADERA.NetUtility.TCP;
 using BRADERA.GUI;
 using BRADERA.PacketProcess;
-using BRADERA.ErrMsg;
 
 namespace BRADERA.GUI
 {

@@ -38,7 +38,7 @@ namespace BRADERA.PacketProcess
 					// Read returns 0 once the peer has closed the connection. Without this check
 					// the loop would never end.
 					if(receiveSize <= 0)
-						throw new Exceptions.DisConnectedException();
+						throw new DisConnectedException();
 
 					offset    += receiveSize;	//次の受信バッファへオフセット
 					remain	  -= receiveSize;	//残りのバイト数
@@ -46,7 +46,7 @@ namespace BRADERA.PacketProcess
 				catch(System.Exception)
 				{
 					//切断された
-					throw new Exceptions.DisConnectedException();
+					throw new DisConnectedException();
 				}
 			}
 		}
@@ -70,7 +70,7 @@ namespace BRADERA.PacketProcess
 				{
 					receiveSize = netStream.Read(buffer, offset, remain);
 					if (receiveSize <= 0)
-						throw new Exceptions.DisConnectedException();
+						throw new DisConnectedException();
 
 					offset += receiveSize;	//次の受信バッファへオフセット
 					remain -= receiveSize;	//残りのバイト数
@@ -78,7 +78,7 @@ namespace BRADERA.PacketProcess
 				catch 
 				{
 					//切断された
-					throw new Exceptions.DisConnectedException();
+					throw new DisConnectedException();
 				}
 			}
 		}

@@ -1,13 +1,10 @@
 using System;
 using Microsoft.Win32;
 using BRADERA.GUI;
-using BRADERA.FileIO;
-using BRADERA.PacketProcess.EventChannel;
+using static BRADERA.PacketProcess.EventChannel;
 using BRADERA.PacketProcess.PacketSender;
-using BRADERA.GUI.Dialog;
 using BRADERA.PacketProcess;
 using BRADERA.DOC;
-using BRADERA.Script.Library;
 using System.Windows.Forms;
 namespace BRADERA.Script
 {

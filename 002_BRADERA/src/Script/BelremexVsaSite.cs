@@ -1,7 +1,6 @@
 using System.Collections;
 using Microsoft.Win32;
 using BRADERA.GUI;
-using BRADERA.FileIO;
 using System.Windows.Forms;
 using Microsoft.Vsa;
 namespace BRADERA.Script

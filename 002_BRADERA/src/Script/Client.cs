@@ -3,6 +3,7 @@ using System.Collections;
 using System.Threading;
 using System.Windows.Forms;
 using BRADERA.PacketProcess;
+using BRADERA.TrackerProtocol;
 using BRADERA.PacketProcess.PacketSender;
 using BRADERA.GUI;
  

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using Microsoft.Win32;
 using BRADERA.GUI;
-using BRADERA.FileIO;
 using System.Windows.Forms;
 namespace BRADERA.Script
 {
