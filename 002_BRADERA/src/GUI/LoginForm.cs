@@ -180,7 +180,6 @@ namespace BRADERA.GUI
             this.LoginNameBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.LoginNameBox.Location = new System.Drawing.Point(104, 34);
             this.LoginNameBox.Name = "LoginNameBox";
-            this.LoginNameBox.SavePath = "I:\\Microsoft Visual Studio .NET\\Common7\\IDE\\Option\\DefalutAutoComlAutoC.xml";
             this.LoginNameBox.Size = new System.Drawing.Size(176, 19);
             this.LoginNameBox.TabIndex = 2;
             this.LoginNameBox.Text = "";

@@ -205,7 +205,7 @@ namespace BRADERA.HLIconExtractor
 			try
 			{
 				// アイコンファイルを開く
-				using (FileStream FS = new FileStream(@".\hotline.dat", FileMode.Open))
+				using (FileStream FS = new FileStream(Application.StartupPath + "\\hotline.dat", FileMode.Open))
 				{
 					try
 					{
