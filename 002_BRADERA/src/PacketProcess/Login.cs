@@ -80,8 +80,10 @@ namespace BRADERA.PacketProcess
 		public void SendAgree(){
 			switch(ServerVersion){
 				case 150:
+					// 150 はログイン直後に同意(121)を送っている
 					break;
 				default:
+					SendUserInfo(0x79);	//send agree
 					break;
 			}
 		}

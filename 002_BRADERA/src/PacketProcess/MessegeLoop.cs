@@ -109,6 +109,8 @@ namespace BRADERA.PacketProcess
                 }
                 catch (NullTaskException)
                 { }
+                catch (TaskErrException)
+                { }
                 catch (DisConnectedException)
                 {
                     if (!aborting) break;

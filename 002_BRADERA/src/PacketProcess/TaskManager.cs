@@ -9,7 +9,7 @@ namespace BRADERA.PacketProcess
         Hashtable Que, fileTransferQue, infoRequestPath;
         public int GetSerialNumber
         {
-            get { return serialNumber++; }
+            get { return System.Threading.Interlocked.Increment(ref serialNumber) - 1; }
         }
 
         public Hashtable FileTransferQue
