@@ -3,10 +3,12 @@
 set -e
 cd "$(dirname "$0")"
 dotnet build BRADERA.sln -nologo -v q
-RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+RUNNER="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48"
 cd bin
+# The runner sits in bin/ so that Application.StartupPath is bin/, where the client finds Option\ etc.
+cp -n "$RUNNER"/xunit.console.exe "$RUNNER"/xunit.console.exe.config "$RUNNER"/xunit.runner.*.dll .
 set +e
-MONO_IOMAP=all xvfb-run -a mono "$RUNNER" BRADERA.Tests.dll -noshadow -parallel none "$@" | tee ../TestResults.log
+MONO_IOMAP=all xvfb-run -a mono xunit.console.exe BRADERA.Tests.dll -noshadow -parallel none "$@" | tee ../TestResults.log
 rc=${PIPESTATUS[0]}
 # The plain summary line: N passed, N failed.
 python3 - <<'PY'
