@@ -1,0 +1,146 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+using BRADERA.AutoComplete;
+using BRADERA.GUI;
+using Xunit;
+
+namespace BRADERA.Tests
+{
+    /// <summary>
+    /// The client's windows open under Mono and Xvfb with their resources, and the Windows calls
+    /// on their paths answer.
+    /// </summary>
+    public class ScreensTest
+    {
+        // Runs open(), which shows a modal window; once it is up, check gets it and it is closed.
+        static void Modal<T>(Action open, Func<T, bool> pick, Action<T> check) where T : Form
+        {
+            Exception error = null;
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                var form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && pick(f));
+                if (form == null) return;
+                timer.Stop();
+                try { check(form); } catch (Exception e) { error = e; }
+                form.Close();
+            };
+            timer.Start();
+            open();
+            timer.Dispose();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        static ChatForm ShowMainWindow(out App app)
+        {
+            var main = TestApp.CreateMainWindow(out app);
+            main.Show();
+            Application.DoEvents();
+            return main;
+        }
+
+        [Fact]
+        public void TheMainWindowOpensWithAnImageForEachToolbarButton()
+        {
+            App app;
+            using (var main = ShowMainWindow(out app))
+            {
+                var toolBar = (ToolBar)TestApp.Get(main, "toolBar1");
+                Assert.True(main.Visible);
+                Assert.NotNull(main.Icon);
+                Assert.True(toolBar.ImageList.Images.Count > toolBar.Buttons.Cast<ToolBarButton>().Max(b => b.ImageIndex));
+            }
+        }
+
+        [Fact]
+        public void TheLoginWindowOpensAndKeepsItsNameHistoryInOption()
+        {
+            App app;
+            using (var main = ShowMainWindow(out app))
+                Modal<LoginForm>(() => main.LoginMenu_Click(main, EventArgs.Empty), f => true, login =>
+                {
+                    var names = (AutoComlBox)TestApp.Get(login, "LoginNameBox");
+                    Assert.Equal(Application.StartupPath + "\\Option\\DefalutAutoComlAutoC.xml", names.SavePath);
+                    Assert.NotNull(login.Icon);
+                });
+        }
+
+        [Fact]
+        public void TheSettingsWindowShowsTheIconsBesideTheProgramAndPicksAFolder()
+        {
+            App app;
+            using (var main = ShowMainWindow(out app))
+                Modal<SettingForm>(() => main.SettingMenu_Click(main, EventArgs.Empty), f => true, settings =>
+                {
+                    TestApp.Call(settings, "IconViewBtn_Click", settings, EventArgs.Empty);
+                    Assert.NotEmpty(((ListBox)TestApp.Get(settings, "IconViewList")).Items);
+
+                    // The folder picker: its OK hands the chosen folder to the download folder box.
+                    var box = (TextBox)TestApp.Get(settings, "DownFolderBox");
+                    box.Text = "";
+                    Modal<Form>(() => ((Button)TestApp.Get(settings, "DownFolderBtn")).PerformClick(),
+                        f => !(f is SettingForm) && !(f is ChatForm),
+                        dialog => FindAll(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick());
+                    Assert.NotEqual("", box.Text);
+                });
+        }
+
+        [Fact]
+        public void TheTransferWindowHasAnImageForEachTransferState()
+        {
+            App app;
+            using (var main = ShowMainWindow(out app))
+            {
+                main.TaskMenu_Click(main, EventArgs.Empty);
+                Application.DoEvents();
+                var view = (ListView)TestApp.Get(app.FiletransferForm, "TransferView");
+                Assert.True(app.FiletransferForm.Visible);
+                // A transfer's state is kept as its item's ImageIndex, which is clamped to the images there are.
+                Assert.True(view.SmallImageList.Images.Count > (int)FileTransferForm.ListState.UPLoadComplete);
+            }
+        }
+
+        [Fact]
+        public void TheSoundTestPlaysAWaveAndPassesOverAMissingFile()
+        {
+            App app;
+            using (var main = ShowMainWindow(out app))
+            using (var dialog = new ActionSoundDialog(app, new ListView()))
+            {
+                dialog.Show();
+                ((CheckBox)TestApp.Get(dialog, "SoundCheck")).Checked = true;
+                var file = (TextBox)TestApp.Get(dialog, "SoundFileBox");
+                var wave = Path.Combine(Path.GetTempPath(), "screens-test.wav");
+                File.WriteAllBytes(wave, Wave());
+                foreach (var path in new[] { wave, wave + ".missing", "" })
+                {
+                    file.Text = path;
+                    ((Button)TestApp.Get(dialog, "SoundTestBtn")).PerformClick();
+                }
+                // A sound that fails on its worker thread would end the whole process here.
+                Thread.Sleep(1000);
+                File.Delete(wave);
+            }
+        }
+
+        static Control[] FindAll(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(FindAll(x))).ToArray();
+        }
+
+        // A tenth of a second of silence: 8 kHz, 8-bit mono PCM.
+        static byte[] Wave()
+        {
+            var s = new MemoryStream();
+            var w = new BinaryWriter(s);
+            w.Write("RIFF".ToCharArray()); w.Write(36 + 800); w.Write("WAVEfmt ".ToCharArray());
+            w.Write(16); w.Write((short)1); w.Write((short)1); w.Write(8000); w.Write(8000); w.Write((short)1); w.Write((short)8);
+            w.Write("data".ToCharArray()); w.Write(800); w.Write(Enumerable.Repeat((byte)128, 800).ToArray());
+            return s.ToArray();
+        }
+    }
+}
