@@ -33,7 +33,9 @@ namespace BRADERA.Script
 			// Run is called here only while one of the two static counts is exactly 1.
 			if(vcount==1||jcount==1)
 			{
-				scriptHost.Run();
+				// A template that does not compile (JScript has no compiler here) must not stop the
+				// manager being made: CheckScript and RunScript report the error.
+				try{scriptHost.Run();}catch(CompileException){}
 			}
 		}
 		/// <summary>		/// スクリプトを生成するnew演算子に相当するもの
