@@ -913,7 +913,8 @@ namespace BRADERA.GUI
 				this.SaveScript ();
 				return;
 			}
-			this.textBox1.SaveFile (this.savePath,RichTextBoxStreamType.PlainText);
+			// Saved in the code page ScriptLoader reads with (Mono's SaveFile writes plain text as ASCII).
+			File.WriteAllText (this.savePath,this.textBox1.Text,Encoding.Default);
 			this.SaveScriptConfig (this.savePath);
 			this.textChanged = false;
 
@@ -958,7 +959,7 @@ namespace BRADERA.GUI
 			if ( sfd.ShowDialog () == DialogResult.OK && sfd.FileName.Length > 0)
 			{
 				savePath = sfd.FileName;
-				this.textBox1.SaveFile (sfd.FileName,RichTextBoxStreamType.PlainText);
+				File.WriteAllText (sfd.FileName,this.textBox1.Text,Encoding.Default);
 				this.SaveScriptConfig (sfd.FileName);
 				this.textChanged = false;
 				this.ChangeTitle (savePath);
@@ -1149,7 +1150,8 @@ namespace BRADERA.GUI
 			int count = 0;
 			for(int i=0;i<line - 1 ; i++)
 			{
-				count += textBox1.Lines[i].Length + 1;
+				// Past the line's own end: under Mono the box keeps "\r\n", two characters.
+				count = textBox1.Text.IndexOf ('\n',count) + 1;
 			}
 			this.textBox1.Select (count ,1);
 		}
