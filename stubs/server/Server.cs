@@ -255,11 +255,11 @@ namespace BradServer
 					Cast(c.Members, new Tx(119).Add32(114, c.Id).Add(115, c.Subject));
 					break;
 				}
-				case 352:	// get account: the login comes plain
+				case 352:	// get account: the login comes and goes plain, the password goes inverted
 				{
 					Need(u, 16);
 					Account a = AccountOf(t.Str(105));
-					r.Add(102, a.Nick).Add(105, W.Inv(a.Login)).Add(106, W.Inv(a.Pass)).Add(110, a.Access);
+					r.Add(102, a.Nick).Add(105, a.Login).Add(106, W.Inv(a.Pass)).Add(110, a.Access);
 					break;
 				}
 				case 350:	// create account
