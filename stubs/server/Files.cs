@@ -38,11 +38,14 @@ namespace BradServer
 			switch (t.Type)
 			{
 				case 200:	// list a folder: one field 200 per item
-					foreach (string p in Sorted(Directory.GetFileSystemEntries(Folder(t, 202))))
+				{
+					string[] entries = Directory.GetFileSystemEntries(Folder(t, 202));
+					Array.Sort(entries, StringComparer.Ordinal);
+					foreach (string p in entries)
 					{
 						string[] tc = Kind(p);
 						MemoryStream m = new MemoryStream();
-						byte[] name = Srv.Enc.GetBytes(System.IO.Path.GetFileName(p));
+						byte[] name = Srv.Enc.GetBytes(Path.GetFileName(p));
 						W.Ascii(m, tc[0]);
 						W.Ascii(m, tc[1]);
 						W.Put(m, IsFolder(p) ? Directory.GetFileSystemEntries(p).Length : Size(p), 4);
@@ -53,6 +56,7 @@ namespace BradServer
 						r.Add(200, m.ToArray());
 					}
 					break;
+				}
 				case 206:	// info
 				{
 					string p = Item(t);
@@ -72,10 +76,10 @@ namespace BradServer
 						Srv.Need(u, IsFolder(p) ? 29 : 28);
 						comments[p] = comment;
 					}
-					if (name != null && name != System.IO.Path.GetFileName(p))
+					if (name != null && name != Path.GetFileName(p))
 					{
 						Srv.Need(u, IsFolder(p) ? 7 : 3);
-						Move(p, Join(System.IO.Path.GetDirectoryName(p), name));
+						Move(p, Join(Path.GetDirectoryName(p), name));
 					}
 					break;
 				}
@@ -83,13 +87,13 @@ namespace BradServer
 				{
 					string p = Item(t);
 					Srv.Need(u, IsFolder(p) ? 8 : 4);
-					Move(p, Join(Folder(t, 212), System.IO.Path.GetFileName(p)));
+					Move(p, Join(Folder(t, 212), Path.GetFileName(p)));
 					break;
 				}
 				case 209:	// alias in folder 212
 				{
 					Srv.Need(u, 31);
-					string p = Item(t), link = Join(Folder(t, 212), System.IO.Path.GetFileName(p));
+					string p = Item(t), link = Join(Folder(t, 212), Path.GetFileName(p));
 					if (Exists(link)) throw new Refuse("同じ名前があります。");
 					if (symlink(p, link) != 0) throw new Refuse("エイリアスを作れません。");
 					break;
@@ -332,13 +336,6 @@ namespace BradServer
 		}
 		static string Comment(string p) { string c; return comments.TryGetValue(p, out c) ? c : ""; }
 
-		static List<string> Sorted(string[] entries)
-		{
-			List<string> l = new List<string>(entries);
-			l.Sort(StringComparer.Ordinal);
-			return l;
-		}
-
 		static void Move(string from, string to)
 		{
 			if (Exists(to)) throw new Refuse("同じ名前があります。");
@@ -373,7 +370,7 @@ namespace BradServer
 		{
 			if (string.IsNullOrEmpty(name) || name == "." || name == ".." || name.IndexOfAny(new[] { '/', '\0' }) >= 0)
 				throw new Refuse("名前が正しくありません。");
-			return System.IO.Path.Combine(folder, name);
+			return Path.Combine(folder, name);
 		}
 	}
 }

@@ -59,9 +59,10 @@ namespace BradServer
 			W.Put(d, Fields.Count, 2);
 			foreach (var f in Fields)
 			{
+				int size = Math.Min(f.Value.Length, 0xFFFF);	// a field holds at most 64 KB (long flat news is cut)
 				W.Put(d, f.Key, 2);
-				W.Put(d, f.Value.Length, 2);
-				W.Bytes(d, f.Value);
+				W.Put(d, size, 2);
+				d.Write(f.Value, 0, size);
 			}
 			MemoryStream m = new MemoryStream();
 			m.WriteByte(0);
