@@ -1,0 +1,222 @@
+using System;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace BRADERA.GUI
+{
+	/// <summary>
+	/// 設定画面のキーワードページです。キーワードアクションを一覧し、ActionSoundDialogで
+	/// 追加・編集します。
+	/// </summary>
+	public class SoundActionControl : System.Windows.Forms.UserControl
+	{
+		private App app;
+		private System.Windows.Forms.CheckBox KeywordCheckBox;
+		private System.Windows.Forms.ListView listView1;
+		private System.Windows.Forms.ColumnHeader columnHeader1;
+		private System.Windows.Forms.ColumnHeader columnHeader2;
+		private System.Windows.Forms.ColumnHeader columnHeader3;
+		private System.Windows.Forms.ColumnHeader columnHeader4;
+		private System.Windows.Forms.Button AddBtn;
+		private System.Windows.Forms.Button EditBtn;
+		private System.Windows.Forms.Button DeleteBtn;
+
+		/// <summary>
+		/// 必要なデザイナ変数です。
+		/// </summary>
+		private System.ComponentModel.Container components = null;
+
+		public SoundActionControl(App app)
+		{
+			InitializeComponent();
+			this.app = app;
+		}
+
+		/// <summary>
+		/// 使用されているリソースに後処理を実行します。
+		/// </summary>
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				if (components != null)
+				{
+					components.Dispose();
+				}
+			}
+			base.Dispose( disposing );
+		}
+
+		#region プロパティ
+
+		/// <summary>
+		/// キーワードチェックの有効・無効
+		/// </summary>
+		public bool SoundActionCheck
+		{
+			get{return KeywordCheckBox.Checked;}
+			set{KeywordCheckBox.Checked = value;}
+		}
+
+		/// <summary>
+		/// 一覧の項目。設定から渡された項目はそのまま一覧に入るので、閉じる前に
+		/// RemoveAllItemsで一覧から外します。
+		/// </summary>
+		public SAListItem[] Items
+		{
+			get
+			{
+				SAListItem[] items = new SAListItem[listView1.Items.Count];
+				listView1.Items.CopyTo(items, 0);
+				return items;
+			}
+			set
+			{
+				listView1.Items.Clear();
+				// 保存された項目が無い時の設定値はnull
+				if(value != null)
+				{
+					listView1.Items.AddRange(value);
+				}
+			}
+		}
+
+		#endregion
+
+		public void RemoveAllItems()
+		{
+			listView1.Items.Clear();
+		}
+
+		#region Windows フォーム デザイナで生成されたコード
+		/// <summary>
+		/// デザイナ サポートに必要なメソッドです。このメソッドの内容を
+		/// コード エディタで変更しないでください。
+		/// </summary>
+		private void InitializeComponent()
+		{
+			this.KeywordCheckBox = new System.Windows.Forms.CheckBox();
+			this.listView1 = new System.Windows.Forms.ListView();
+			this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
+			this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
+			this.columnHeader3 = new System.Windows.Forms.ColumnHeader();
+			this.columnHeader4 = new System.Windows.Forms.ColumnHeader();
+			this.AddBtn = new System.Windows.Forms.Button();
+			this.EditBtn = new System.Windows.Forms.Button();
+			this.DeleteBtn = new System.Windows.Forms.Button();
+			this.SuspendLayout();
+			// 
+			// KeywordCheckBox
+			// 
+			this.KeywordCheckBox.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.KeywordCheckBox.Location = new System.Drawing.Point(8, 8);
+			this.KeywordCheckBox.Name = "KeywordCheckBox";
+			this.KeywordCheckBox.Size = new System.Drawing.Size(400, 20);
+			this.KeywordCheckBox.TabIndex = 0;
+			this.KeywordCheckBox.Text = "おしゃべりのキーワードを検出したら音とダイアログで知らせる";
+			// 
+			// listView1
+			// 
+			this.listView1.Columns.AddRange(new System.Windows.Forms.ColumnHeader[] {
+																						this.columnHeader1,
+																						this.columnHeader2,
+																						this.columnHeader3,
+																						this.columnHeader4});
+			this.listView1.FullRowSelect = true;
+			this.listView1.HideSelection = false;
+			this.listView1.Location = new System.Drawing.Point(8, 32);
+			this.listView1.Name = "listView1";
+			this.listView1.Size = new System.Drawing.Size(421, 232);
+			this.listView1.TabIndex = 1;
+			this.listView1.View = System.Windows.Forms.View.Details;
+			this.listView1.DoubleClick += new System.EventHandler(this.EditBtn_Click);
+			// 
+			// columnHeader1
+			// 
+			this.columnHeader1.Text = "キーワード";
+			this.columnHeader1.Width = 110;
+			// 
+			// columnHeader2
+			// 
+			this.columnHeader2.Text = "サウンドファイル";
+			this.columnHeader2.Width = 190;
+			// 
+			// columnHeader3
+			// 
+			this.columnHeader3.Text = "音";
+			this.columnHeader3.Width = 40;
+			// 
+			// columnHeader4
+			// 
+			this.columnHeader4.Text = "ダイアログ";
+			this.columnHeader4.Width = 60;
+			// 
+			// AddBtn
+			// 
+			this.AddBtn.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.AddBtn.Location = new System.Drawing.Point(8, 272);
+			this.AddBtn.Name = "AddBtn";
+			this.AddBtn.TabIndex = 2;
+			this.AddBtn.Text = "追加";
+			this.AddBtn.Click += new System.EventHandler(this.AddBtn_Click);
+			// 
+			// EditBtn
+			// 
+			this.EditBtn.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.EditBtn.Location = new System.Drawing.Point(88, 272);
+			this.EditBtn.Name = "EditBtn";
+			this.EditBtn.TabIndex = 3;
+			this.EditBtn.Text = "編集";
+			this.EditBtn.Click += new System.EventHandler(this.EditBtn_Click);
+			// 
+			// DeleteBtn
+			// 
+			this.DeleteBtn.FlatStyle = System.Windows.Forms.FlatStyle.System;
+			this.DeleteBtn.Location = new System.Drawing.Point(168, 272);
+			this.DeleteBtn.Name = "DeleteBtn";
+			this.DeleteBtn.TabIndex = 4;
+			this.DeleteBtn.Text = "削除";
+			this.DeleteBtn.Click += new System.EventHandler(this.DeleteBtn_Click);
+			// 
+			// SoundActionControl
+			// 
+			this.Controls.AddRange(new System.Windows.Forms.Control[] {
+																		  this.DeleteBtn,
+																		  this.EditBtn,
+																		  this.AddBtn,
+																		  this.listView1,
+																		  this.KeywordCheckBox});
+			this.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.Name = "SoundActionControl";
+			this.Size = new System.Drawing.Size(437, 302);
+			this.ResumeLayout(false);
+		}
+		#endregion
+
+		private void AddBtn_Click(object sender, System.EventArgs e)
+		{
+			// 選択が残っているとActionSoundDialogは編集になるので外しておく
+			listView1.SelectedItems.Clear();
+			ActionSoundDialog dialog = new ActionSoundDialog(app, listView1);
+			dialog.ShowDialog();
+		}
+
+		private void EditBtn_Click(object sender, System.EventArgs e)
+		{
+			if(listView1.SelectedItems.Count > 0)
+			{
+				ActionSoundDialog dialog = new ActionSoundDialog(app, listView1);
+				dialog.ShowDialog();
+			}
+		}
+
+		private void DeleteBtn_Click(object sender, System.EventArgs e)
+		{
+			while(listView1.SelectedItems.Count > 0)
+			{
+				listView1.SelectedItems[0].Remove();
+			}
+		}
+	}
+}
