@@ -1141,6 +1141,38 @@ namespace BRADERA.GUI
         }
 
         /// <summary>
+        /// キューの設定に収まる時だけ転送を要求する
+        /// 要求済みと順番待ち、転送中の項目を数える（要求した項目はすぐに DownLoading / UPLoading になる）
+        /// </summary>
+        private void TransferQueCheck(ListViewItem item, RequestTransfer request)
+        {
+            int downCount = 0;
+            int upCount = 0;
+            foreach (ListViewItem transferItem in TransferView.Items)
+            {
+                if (transferItem.ImageIndex == (int)ListState.DownLoading || transferItem.ImageIndex == (int)ListState.DownLoadQue)
+                    downCount++;
+                if (transferItem.ImageIndex == (int)ListState.UPLoading || transferItem.ImageIndex == (int)ListState.UPLoadQue)
+                    upCount++;
+            }
+            bool download = item.ImageIndex <= (int)ListState.DownLoadComplete;
+
+            // キュー（ファイル転送を１つずつ）
+            if (app.Setting.QueCheck && downCount + upCount > 0)
+                return;
+            // パラレルキュー（アップ、ダウンを別々にキュー）
+            if (app.Setting.ParallelQueCheck && (download ? downCount : upCount) > 0)
+                return;
+            // 同時にダウンロード、アップロードするファイル数
+            if (download && app.Setting.DownQuantityCheck && downCount >= app.Setting.DownQuantity)
+                return;
+            if (!download && app.Setting.UPQuantityCheck && upCount >= app.Setting.UPQuantity)
+                return;
+
+            request(item);
+        }
+
+        /// <summary>
         /// 全ての転送を開始
         /// </summary>
         public void StartAllTransfer()

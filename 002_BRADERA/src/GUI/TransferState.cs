@@ -978,7 +978,7 @@ namespace BRADERA.GUI
 		{
 			try
 			{
-				operationItem.ImageIndex = (int)SupportClass.ImageDefine.DL_UNKNOWNERROR;
+				operationItem.ImageIndex = (int)SupportClass.ImageDefine.UP_UNKNOWNERROR;
 				operationItem.SubItems[2].Text = " ";
 				this.Dispose();
 				operationItem.Remove();
@@ -995,11 +995,11 @@ namespace BRADERA.GUI
 			{
 				if(app.Setting.UpSpeedCheck)
 				{
-					//ダウンロードスピードから、各スレッドの送信間隔を定める
+					//アップロードスピードから、各スレッドの送信間隔を定める
 					int interval = -1;
 					if(((FileTransferForm)operationItem.ListView.Parent).UPLoadingCount > 0)
 					{
-						interval = app.Setting.DownSpeed * IntervalTime /((FileTransferForm)operationItem.ListView.Parent).UPLoadingCount;
+						interval = app.Setting.UpSpeed * IntervalTime /((FileTransferForm)operationItem.ListView.Parent).UPLoadingCount;
 					}
 
 
@@ -1083,7 +1083,7 @@ namespace BRADERA.GUI
 		{
 			try
 			{
-				this.operationItem.ImageIndex = (int)SupportClass.ImageDefine.DL_UNKNOWNERROR;
+				this.operationItem.ImageIndex = (int)SupportClass.ImageDefine.UP_UNKNOWNERROR;
 				operationItem.SubItems[2].Text = " ";
 
 			}

@@ -13,6 +13,25 @@ namespace BRADERA.Helper
 		{
 		}
 
+		/// <summary>
+		/// ファイル転送リストのアイコン番号（FileTransferForm.ListState と同じ値）
+		/// </summary>
+		public enum ImageDefine
+		{
+			DL_WAITING,
+			DL_NONE,
+			DL_UNKNOWNERROR,
+			DL_TRANSFERRING,
+			DL_TRANSFERQUE,
+			DL_COMPLETED,
+			UP_WAITING,
+			UP_NONE,
+			UP_UNKNOWNERROR,
+			UP_TRANSFERRING,
+			UP_TRANSFERQUE,
+			UP_COMPLETED
+		}
+
 		#region 半角・全角
 
 		private const char VoicedSoundMark = '\u3099';		//濁点
