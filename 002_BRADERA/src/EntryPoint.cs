@@ -17,7 +17,7 @@ namespace BRADERA
         {
             CommandInfo info = new CommandInterpreter(args).Process();
             App app = new App();
-            Application.Run(new ChatForm(app, info));
+            Application.Run(new BRADERA.GUI.ChatForm(app, info));
         }
     }
 }
