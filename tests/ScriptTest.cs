@@ -32,7 +32,7 @@ namespace BRADERA.Tests
             App app;
             using (ChatForm form = TestApp.CreateMainWindow(out app))
             {
-                form.CreateControl();   // chat reaches scripts through the main window's BeginInvoke
+                var handle = form.Handle;   // chat reaches scripts through the main window's BeginInvoke
                 var sm = new ScriptManager(app, false);
                 sm.RunScript(Script(sm, "setting.AutoReplyPMMsg = \"main ran\""));
                 Assert.Equal("main ran", app.Setting.AutoReplyPMMsg);
