@@ -29,7 +29,7 @@ namespace Microsoft.VisualBasic.Vsa
 			image = null;
 			assembly = null;
 			string runtimeDir = Path.GetDirectoryName(typeof(object).Assembly.Location);
-			// The language's own runtime comes with every compile, as with vbc.
+			// The language's own runtime comes with every compile, imported (vbCrLf, MsgBox) as in a VB project.
 			List<MetadataReference> references = new List<MetadataReference>();
 			references.Add(MetadataReference.CreateFromFile(typeof(object).Assembly.Location));
 			references.Add(MetadataReference.CreateFromFile(Path.Combine(runtimeDir, "Microsoft.VisualBasic.dll")));
@@ -70,7 +70,8 @@ namespace Microsoft.VisualBasic.Vsa
 			trees.Add(VisualBasicSyntaxTree.ParseText(declarations.ToString(), path: "(engine)"));
 
 			VisualBasicCompilationOptions options = new VisualBasicCompilationOptions(OutputKind.DynamicallyLinkedLibrary,
-				rootNamespace: RootNamespace ?? "", optionStrict: OptionStrict.Off);
+				rootNamespace: RootNamespace ?? "", optionStrict: OptionStrict.Off,
+				globalImports: new[] { GlobalImport.Parse("Microsoft.VisualBasic") });
 			VisualBasicCompilation compilation = VisualBasicCompilation.Create(Name, trees, references, options);
 			using(MemoryStream stream = new MemoryStream())
 			{
