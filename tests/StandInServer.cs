@@ -23,7 +23,7 @@ namespace BRADERA.Tests
             Files = Path.Combine(dir, "files");
             Data = Path.Combine(dir, "data");
             Directory.CreateDirectory(Files);
-            process = Process.Start(new ProcessStartInfo("mono", string.Format("BradServer.exe --port {0} --tracker {1} --files \"{2}\" --data \"{3}\" --slots {4}", Port, TrackerPort, Files, Data, slots))
+            process = Process.Start(new ProcessStartInfo("mono", string.Format("BradServer.exe --port {0} --tracker {1} --files \"{2}\" --data \"{3}\" --slots {4} --parent {5}", Port, TrackerPort, Files, Data, slots, Process.GetCurrentProcess().Id))
                 { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
             process.OutputDataReceived += delegate { };
             process.BeginOutputReadLine();

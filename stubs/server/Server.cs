@@ -4,6 +4,7 @@
 // account when missing); the agreement is <data>/agreement.txt when present.
 //   mono BradServer.exe --port 5500 --tracker 5498 --files <folder> --data <folder>
 //                       [--name <server name>] [--desc <description>] [--slots <downloads at once>]
+//                       [--parent <process id>: stops when that process has ended]
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -78,6 +79,7 @@ namespace BradServer
 
 		static void Main(string[] args)
 		{
+			int parent = 0;
 			for (int i = 0; i + 1 < args.Length; i += 2)
 			{
 				string v = args[i + 1];
@@ -90,6 +92,7 @@ namespace BradServer
 					case "--name": Name = v; break;
 					case "--desc": Desc = v; break;
 					case "--slots": Slots = int.Parse(v); break;
+					case "--parent": parent = int.Parse(v); break;
 					default: Console.Error.WriteLine("unknown setting " + args[i]); return;
 				}
 			}
@@ -103,6 +106,14 @@ namespace BradServer
 			Tracker.Start(TrackerPort);
 			Console.WriteLine("{0}: server on 127.0.0.1:{1}, transfers on {2}, tracker on {3}, files in {4}",
 				Name, Port, Port + 1, TrackerPort, FilesRoot);
+			while (parent != 0 && Alive(parent)) Thread.Sleep(1000);
+			if (parent != 0) Environment.Exit(0);
+		}
+
+		static bool Alive(int pid)
+		{
+			try { return !System.Diagnostics.Process.GetProcessById(pid).HasExited; }
+			catch (ArgumentException) { return false; }
 		}
 
 		/// <summary>Accepts connections on 127.0.0.1:port, each served by its own thread.</summary>
