@@ -229,9 +229,7 @@ namespace BRADERA.GUI
 		/// </summary>
 		public void PMChatForm_Load(object sender, System.EventArgs e)
 		{
-			Rectangle bounds = WindowPositionSetting.Load("PMChatForm");
-			if(bounds.Width > 0)
-				Bounds = bounds;
+			Bounds = WindowPositionSetting.Load("PMChatForm");
 		}
 
 		//オプション表示

@@ -192,9 +192,7 @@ namespace BRADERA.GUI
 		/// </summary>
 		public void PMForm_Load(object sender, System.EventArgs e)
 		{
-			Rectangle bounds = WindowPositionSetting.Load("PMForm");
-			if(bounds.Width > 0)
-				Bounds = bounds;
+			Bounds = WindowPositionSetting.Load("PMForm");
 
 			if(app.Setting.FlashBarCheck == true && app.Setting.OnMsgFlashCheck == true)
 				FLASHWINDOWEX.FlashTray_Active(Handle, app.Setting.FlashTaskTimerCheck);

@@ -184,10 +184,7 @@ namespace BRADERA.GUI
 		//ロード中
 		private void PMSendForm_Load(object sender, System.EventArgs e)
 		{
-			// Nothing saved yet gives an empty rectangle; the designer size is kept then.
-			Rectangle bounds = WindowPositionSetting.Load("PMSendForm");
-			if(bounds.Width > 0)
-				Bounds = bounds;
+			Bounds = WindowPositionSetting.Load("PMSendForm");
 		}
 
 		//オプション表示

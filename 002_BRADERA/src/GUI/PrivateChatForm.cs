@@ -313,11 +313,7 @@ namespace BRADERA.GUI
 
 		private void PrivateChatForm_Load(object sender, System.EventArgs e)
 		{
-			Rectangle bounds = WindowPositionSetting.Load("PrivateChatForm");
-			if(bounds.Width > 0)
-			{
-				Bounds = bounds;
-			}
+			Bounds = WindowPositionSetting.Load("PrivateChatForm");
 			pcChatInput.ChatInputBox.Focus();
 		}
 
