@@ -237,8 +237,6 @@ namespace BRADERA.GUI
 				}
 
 				e.Graphics.DrawString(((UserItem)this.listBox1.Items[e.Index]).UserName,app.Setting.UserListFont, new SolidBrush(((UserItem)this.listBox1.Items[e.Index]).UserNameColor), new Point(e.Bounds.X+40,e.Bounds.Y+4));
-
-				e.Graphics.Dispose(); // Clean up
 			}
 		}
 
