@@ -1,0 +1,130 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using BRADERA.GUI;
+using Xunit;
+
+namespace BRADERA.Tests
+{
+    /// <summary>
+    /// Downloads and uploads through the transfer window's own path (AddDownList / AddUPList, then
+    /// NextTransfer) against the stand-in server.
+    /// </summary>
+    public class TransferTest
+    {
+        static byte[] Bytes(int n) { var b = new byte[n]; new Random(n).NextBytes(b); return b; }
+
+        // Starts the stand-in server, logs in as its admin, runs the test (files go to server.Files, local
+        // files to save) and logs out. Message boxes are closed as they come.
+        static void Run(Action<App, ListView.ListViewItemCollection, StandInServer, string> test)
+        {
+            App app;
+            using (var server = new StandInServer())
+            using (ChatForm form = TestApp.CreateMainWindow(out app))
+            using (var closer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                closer.Tick += (s, e) => { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) if (f.GetType().Name.Contains("MessageBox")) f.Close(); };
+                closer.Start();
+                app.Setting.AutoResumeCheck = true;
+                app.Connect("127.0.0.1:" + server.Port, "admin", "admin", "tester", 0);
+                string save = Directory.CreateDirectory(Path.Combine(server.Data, "save")).FullName;
+                try { test(app, app.FiletransferForm.GetTransferItem(), server, save); }
+                finally { app.Disconnect(); }
+            }
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
+        }
+
+        static bool All(ListView.ListViewItemCollection items, FileTransferForm.ListState state)
+        {
+            return items.Cast<ListViewItem>().All(i => i.ImageIndex == (int)state);
+        }
+
+        [Fact]
+        public void DownloadIsSavedUnderItsOwnName()
+        {
+            Run((app, items, server, save) =>
+            {
+                var data = Bytes(100000);
+                File.WriteAllBytes(Path.Combine(server.Files, "down.bin"), data);
+                app.FiletransferForm.AddDownList(new[] { ":down.bin" }, save, data.Length);
+                app.FiletransferForm.NextTransfer();
+                WaitFor(() => All(items, FileTransferForm.ListState.DownLoadComplete));
+                Assert.True(All(items, FileTransferForm.ListState.DownLoadComplete));
+                Assert.Equal(data, File.ReadAllBytes(Path.Combine(save, "down.bin")));
+                Assert.False(File.Exists(Path.Combine(save, "down.bin.hpf")));
+            });
+        }
+
+        [Fact]
+        public void UploadReachesTheServer()
+        {
+            Run((app, items, server, save) =>
+            {
+                var data = Bytes(70000);
+                string local = Path.Combine(save, "up.bin"), remote = Path.Combine(server.Files, "up.bin");
+                File.WriteAllBytes(local, data);
+                app.FiletransferForm.AddUPList(new[] { local }, ":", null);
+                app.FiletransferForm.NextTransfer();
+                WaitFor(() => All(items, FileTransferForm.ListState.UPLoadComplete) && File.Exists(remote));
+                Assert.True(All(items, FileTransferForm.ListState.UPLoadComplete));
+                Assert.Equal(data, File.ReadAllBytes(remote));
+            });
+        }
+
+        // The .hpf's length is sent as the resume offset and the rest is appended to it.
+        [Fact]
+        public void ResumedDownloadAppendsTheRestToThePartFile()
+        {
+            Run((app, items, server, save) =>
+            {
+                // The part already here differs from the server's copy, so only a resumed transfer keeps it.
+                byte[] data = Bytes(60000), part = Bytes(25000);
+                File.WriteAllBytes(Path.Combine(server.Files, "resume.bin"), data);
+                File.WriteAllBytes(Path.Combine(save, "resume.bin.hpf"), part);
+                app.FiletransferForm.AddDownList(new[] { ":resume.bin" }, save, data.Length);
+                app.FiletransferForm.NextTransfer();
+                WaitFor(() => All(items, FileTransferForm.ListState.DownLoadComplete));
+                Assert.Equal(part.Concat(data.Skip(part.Length)), File.ReadAllBytes(Path.Combine(save, "resume.bin")));
+            });
+        }
+
+        [Fact]
+        public void FailedRequestRemovesTheRowAndTheEmptyPartFile()
+        {
+            Run((app, items, server, save) =>
+            {
+                app.FiletransferForm.AddDownList(new[] { ":missing.bin" }, save, 10);
+                app.FiletransferForm.NextTransfer();
+                Assert.True(File.Exists(Path.Combine(save, "missing.bin.hpf")));
+                WaitFor(() => items.Count == 0);
+                Assert.Empty(items);
+                Assert.False(File.Exists(Path.Combine(save, "missing.bin.hpf")));
+            });
+        }
+
+        // With the queue setting one transfer runs at a time; each completion starts the next.
+        [Fact]
+        public void QueueStartsOneDownloadAtATime()
+        {
+            Run((app, items, server, save) =>
+            {
+                var data = Bytes(30000);
+                File.WriteAllBytes(Path.Combine(server.Files, "q1.bin"), data);
+                File.WriteAllBytes(Path.Combine(server.Files, "q2.bin"), data);
+                app.Setting.QueCheck = true;
+                app.FiletransferForm.AddDownList(new[] { ":q1.bin", ":q2.bin" }, save, data.Length);
+                app.FiletransferForm.NextTransfer();
+                Assert.Equal(new[] { (int)FileTransferForm.ListState.DownLoading, (int)FileTransferForm.ListState.DownLoadWaiting },
+                    items.Cast<ListViewItem>().Select(i => i.ImageIndex).ToArray());
+                WaitFor(() => All(items, FileTransferForm.ListState.DownLoadComplete));
+                Assert.True(All(items, FileTransferForm.ListState.DownLoadComplete));
+            });
+        }
+    }
+}
