@@ -148,10 +148,10 @@ namespace BRADERA.PacketProcess
 				result = interrupted ? OnInterrupted : OnErr;
 			}
 
-			try
-			{
-				transferSocket.Close();
-			}
+			// 失敗した時も、次の要求で同じファイルを開き直せるように閉じる
+			try { transferSocket.Close(); }
+			catch (Exception) { }
+			try { fileData.LocalFileStream.Close(); }
 			catch (Exception) { }
 
 			if (result != null)
