@@ -141,7 +141,8 @@ namespace BRADERA.PacketProcess
 							throw new OperationCanceledException();
 					}
 				}
-				if (stop)
+				// 閉じられた接続も Poll では読み込み可になる
+				if (stop || !transferSocket.Connected)
 					throw new OperationCanceledException();
 			}
 			catch (Exception)
