@@ -10,7 +10,7 @@ namespace BRADERA.Tests
 {
     /// <summary>
     /// Downloads and uploads through the transfer window's own path (AddDownList / AddUPList, then
-    /// NextTransfer) against the stand-in server.
+    /// NextTransfer) against the stand-in server. A plain file download is in ServerTest.
     /// </summary>
     public class TransferTest
     {
@@ -45,19 +45,26 @@ namespace BRADERA.Tests
             return items.Cast<ListViewItem>().All(i => i.ImageIndex == (int)state);
         }
 
+        // The file window's download of a folder lists it, makes its subfolders here and queues every file.
         [Fact]
-        public void DownloadIsSavedUnderItsOwnName()
+        public void FolderDownloadFetchesTheWholeTree()
         {
             Run((app, items, server, save) =>
             {
-                var data = Bytes(100000);
-                File.WriteAllBytes(Path.Combine(server.Files, "down.bin"), data);
-                app.FiletransferForm.AddDownList(new[] { ":down.bin" }, save, data.Length);
-                app.FiletransferForm.NextTransfer();
-                WaitFor(() => All(items, FileTransferForm.ListState.DownLoadComplete));
-                Assert.True(All(items, FileTransferForm.ListState.DownLoadComplete));
-                Assert.Equal(data, File.ReadAllBytes(Path.Combine(save, "down.bin")));
-                Assert.False(File.Exists(Path.Combine(save, "down.bin.hpf")));
+                Directory.CreateDirectory(Path.Combine(server.Files, "dir", "sub"));
+                File.WriteAllText(Path.Combine(server.Files, "dir", "a.txt"), "a");
+                File.WriteAllText(Path.Combine(server.Files, "dir", "sub", "b.txt"), "b");
+                using (var files = new FileListForm(":", app))
+                {
+                    files.Show();
+                    var view = (ListView)TestApp.Get(files, "FileViewBox");
+                    WaitFor(() => view.Items.Count == 1);
+                    view.Items[0].Selected = true;
+                    TestApp.Call(files, "RequestDownLoad", save);
+                    WaitFor(() => items.Count == 2 && All(items, FileTransferForm.ListState.DownLoadComplete));
+                }
+                Assert.Equal("a", File.ReadAllText(Path.Combine(save, "dir", "a.txt")));
+                Assert.Equal("b", File.ReadAllText(Path.Combine(save, "dir", "sub", "b.txt")));
             });
         }
 
