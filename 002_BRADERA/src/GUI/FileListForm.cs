@@ -2545,7 +2545,8 @@ namespace BRADERA.GUI
 				FDownLoadToMenu.Enabled = false;
 			}
 
-			IDataObject iData = Clipboard.GetDataObject();
+			// Mono gives null for an empty clipboard; an empty DataObject holds nothing, as on Windows.
+			IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
 
 			// Pasting text renames the first selected item to that text, so a selection is needed.
 			if(iData.GetDataPresent(DataFormats.Text , false) && FileViewBox.SelectedItems.Count > 0)
@@ -2782,7 +2783,7 @@ namespace BRADERA.GUI
 
 		private void FireTreeMenu_Popup(object sender, System.EventArgs e)
 		{
-			IDataObject iData = Clipboard.GetDataObject();
+			IDataObject iData = Clipboard.GetDataObject() ?? new DataObject();
 
 			if(iData.GetDataPresent("System.String[]" , false))
 			{
