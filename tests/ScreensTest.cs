@@ -79,13 +79,17 @@ namespace BRADERA.Tests
                     TestApp.Call(settings, "IconViewBtn_Click", settings, EventArgs.Empty);
                     Assert.NotEmpty(((ListBox)TestApp.Get(settings, "IconViewList")).Items);
 
-                    // The folder picker: its OK hands the chosen folder to the download folder box.
+                    // The folder picker: the folder chosen in it goes to the download folder box.
                     var box = (TextBox)TestApp.Get(settings, "DownFolderBox");
-                    box.Text = "";
-                    Modal<Form>(() => ((Button)TestApp.Get(settings, "DownFolderBtn")).PerformClick(),
+                    Modal<Form>(() => TestApp.Call(settings, "FolderBtn_Click", TestApp.Get(settings, "DownFolderBtn"), EventArgs.Empty),
                         f => !(f is SettingForm) && !(f is ChatForm),
-                        dialog => FindAll(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick());
-                    Assert.NotEqual("", box.Text);
+                        dialog =>
+                        {
+                            var tree = FindAll(dialog).OfType<TreeView>().First();
+                            tree.SelectedNode = tree.Nodes[0]; // the desktop
+                            FindAll(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                        });
+                    Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), box.Text);
                 });
         }
 

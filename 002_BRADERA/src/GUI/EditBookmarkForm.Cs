@@ -328,7 +328,7 @@ namespace BRADERA.GUI {
 		}
 
 		private void EditBookmarkForm_Load(object sender, System.EventArgs e) {
-			this.Bounds = BRADERA.DOC.WindowPositionSetting.Load("EditBookmarkForm");
+			this.Bounds = BRADERA.DOC.WindowPositionSetting.Load("EditBookmarkForm", this.Size);
 		}
 
 		private void contextMenu1_Popup(object sender, System.EventArgs e) {

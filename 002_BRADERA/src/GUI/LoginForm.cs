@@ -386,7 +386,7 @@ namespace BRADERA.GUI
 
 		private void LoginForm_Load(object sender, System.EventArgs e)
 		{
-			this.Bounds = WindowPositionSetting.Load("LoginForm");	
+			this.Bounds = WindowPositionSetting.Load("LoginForm", this.Size);	
 			bookmarkMgr = new BookmarkManager(this.BookMarkView,app);
 			bookmarkMgr.InitializeList();
 		}
