@@ -85,19 +85,6 @@ namespace BRADERA.DOC
 			}
 		}
 
-		/// <summary>
-		/// Load のうえで、まだサイズが保存されていない (初回の) ウィンドウは defaultSize (設計時のサイズ)
-		/// のままにする。Without it the window shrinks to nothing on its first open.
-		/// </summary>
-		public static Rectangle Load ( string windowName, Size defaultSize )
-		{
-			Rectangle bounds = Load(windowName);
-			if(bounds.Width <= 0 || bounds.Height <= 0) {
-				bounds.Size = defaultSize;
-			}
-			return bounds;
-		}
-
 		public static Rectangle Load ( string windowName ) 
 		{
 			int x=0,y=0,w=0,h=0;

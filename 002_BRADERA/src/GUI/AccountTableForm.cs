@@ -1001,7 +1001,7 @@ namespace BRADERA.GUI
 
 		private void AccountTableForm_Load(object sender, System.EventArgs e)
 		{
-				this.Bounds = WindowPositionSetting.Load("AccountTableForm", this.Size);
+				this.Bounds = WindowPositionSetting.Load("AccountTableForm");
 		}
 		/// <summary>
 		/// A lost connection closes the dialog. Any exception from Close is ignored.

@@ -235,7 +235,7 @@ namespace BRADERA.GUI
 		{
 			// Bounds are restored here rather than in the constructor, because the designer's
 			// CenterParent start position would otherwise override them when the form is shown.
-			Bounds = WindowPositionSetting.Load("AdminMessageForm", this.Size);
+			Bounds = WindowPositionSetting.Load("AdminMessageForm");
 			// Settings are applied again after the bounds are restored, which also re-runs the
 			// taskbar and owner choice against the now-created window.
 			OnOptionChanged();

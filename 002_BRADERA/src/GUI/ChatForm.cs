@@ -1214,7 +1214,7 @@ namespace BRADERA.GUI
 			finally
 			{
 				//MainChatWindowの位置とサイズをファイルから読み出す
-				this.Bounds = BRADERA.DOC.WindowPositionSetting.Load("MainChatWindow", this.Size);
+				this.Bounds = BRADERA.DOC.WindowPositionSetting.Load("MainChatWindow");
 			}
 		}
 

@@ -328,7 +328,7 @@ namespace BRADERA.GUI {
 		}
 
 		private void EditBookmarkForm_Load(object sender, System.EventArgs e) {
-			this.Bounds = BRADERA.DOC.WindowPositionSetting.Load("EditBookmarkForm", this.Size);
+			this.Bounds = BRADERA.DOC.WindowPositionSetting.Load("EditBookmarkForm");
 		}
 
 		private void contextMenu1_Popup(object sender, System.EventArgs e) {

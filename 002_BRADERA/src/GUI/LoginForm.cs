@@ -386,7 +386,7 @@ namespace BRADERA.GUI
 
 		private void LoginForm_Load(object sender, System.EventArgs e)
 		{
-			this.Bounds = WindowPositionSetting.Load("LoginForm", this.Size);	
+			this.Bounds = WindowPositionSetting.Load("LoginForm");	
 			bookmarkMgr = new BookmarkManager(this.BookMarkView,app);
 			bookmarkMgr.InitializeList();
 		}

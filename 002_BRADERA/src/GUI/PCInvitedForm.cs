@@ -186,7 +186,7 @@ namespace BRADERA.GUI
 		{
 			// Restores the saved position, then fixes the size at 298 by 100 whatever size was
 			// saved.
-			this.Bounds = WindowPositionSetting.Load("PCInvitedForm", this.Size);
+			this.Bounds = WindowPositionSetting.Load("PCInvitedForm");
 			//ウインドウの初期サイズ
 			this.Size = new Size(298,100);
 

@@ -777,7 +777,7 @@ namespace BRADERA.GUI
 
 		private void ScriptConsolForm_Load(object sender, System.EventArgs e)
 		{
-			this.Bounds = BRADERA.DOC.WindowPositionSetting.Load ("ScriptConsolForm", this.Size);
+			this.Bounds = BRADERA.DOC.WindowPositionSetting.Load ("ScriptConsolForm");
 
 			// Applies the current font and colours once at load. Only the two-argument constructor
 			// subscribes to later changes.

@@ -361,7 +361,7 @@ namespace BRADERA.GUI
         {
             this.columnHeader1.Width = this.ScriptView.Width - 4;
             // The key must match the one passed to Save in ScriptSettingForm_Closing.
-            this.Bounds = WindowPositionSetting.Load("ScriptSettingForm", this.Size);
+            this.Bounds = WindowPositionSetting.Load("ScriptSettingForm");
         }
 
         private void CanncelBtn_Click(object sender, EventArgs e)

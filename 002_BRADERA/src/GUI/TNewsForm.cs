@@ -1265,7 +1265,7 @@ namespace BRADERA.GUI
 			}
 			finally
 			{
-				this.Bounds = BRADERA.DOC.WindowPositionSetting.Load("TNewsWindow", this.Size);
+				this.Bounds = BRADERA.DOC.WindowPositionSetting.Load("TNewsWindow");
 				this.OnNewsOptionChanged();
 			}
 		}

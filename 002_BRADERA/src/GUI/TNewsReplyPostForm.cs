@@ -576,7 +576,7 @@ namespace BRADERA.GUI
 			finally
 			{
 				// Bounds and colours are applied even when the file is missing or unreadable.
-				this.Bounds = DOC.WindowPositionSetting.Load("TNewsReplyWindow", this.Size);
+				this.Bounds = DOC.WindowPositionSetting.Load("TNewsReplyWindow");
 				OnNewsOptionChanged();
 			}
 		}		

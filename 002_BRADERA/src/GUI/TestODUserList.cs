@@ -376,7 +376,7 @@ namespace BRADERA.GUI
 
         private void TestODUserList_Load(object sender, EventArgs e)
         {
-            base.Bounds = WindowPositionSetting.Load("SubUserWindow", base.Size);
+            base.Bounds = WindowPositionSetting.Load("SubUserWindow");
             this.listBox1.BackColor = Color.FromArgb(this.app.Setting.UserListBackColor);
             this.listBox1.Font = this.app.Setting.UserListFont;
             // Reading Handle forces the window handle to be created, so BeginInvoke from

@@ -639,7 +639,7 @@ namespace BRADERA.GUI
 			{
 				// This runs in finally so the bounds, the tracker list and the colours apply even
 				// when the config file is missing or cannot be read.
-				this.Bounds = WindowPositionSetting.Load("TrackerForm", this.Size);
+				this.Bounds = WindowPositionSetting.Load("TrackerForm");
 				LoadList();
 
 				// The font and colours are set both on this list and on serverViewConfing, because

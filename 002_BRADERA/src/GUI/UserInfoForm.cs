@@ -167,7 +167,7 @@ namespace BRADERA.GUI
 
         private void UserInfoForm_Load(object sender, EventArgs e)
         {
-            base.Bounds = WindowPositionSetting.Load("UserInfoForm", base.Size);
+            base.Bounds = WindowPositionSetting.Load("UserInfoForm");
         }
     }
 }
