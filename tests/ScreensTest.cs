@@ -94,6 +94,38 @@ namespace BRADERA.Tests
         }
 
         [Fact]
+        public void TheFileListShowsTheServersFilesWithIcons()
+        {
+            App app;
+            using (var server = new StandInServer())
+            using (var main = ShowMainWindow(out app))
+            {
+                Directory.CreateDirectory(Path.Combine(server.Files, "folder"));
+                File.WriteAllText(Path.Combine(server.Files, "file.txt"), "text");
+                app.Connect("127.0.0.1:" + server.Port, "admin", "admin", "tester", 0);
+                try
+                {
+                    var fileMenu = (MenuItem)TestApp.Get(main, "FileMenu");
+                    WaitFor(() => fileMenu.Enabled);
+                    main.FileMenu_Click(main, EventArgs.Empty);
+                    var list = Application.OpenForms.OfType<FileListForm>().Single();
+                    var view = (ListView)TestApp.Get(list, "FileViewBox");
+                    WaitFor(() => view.Items.Count == 2);
+                    Assert.Equal(new[] { "file.txt", "folder" }, view.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
+                    // Each entry has its own icon (from the shell, here the stand-in's blank one).
+                    Assert.All(view.Items.Cast<ListViewItem>(), i => Assert.InRange(i.ImageIndex, 0, view.SmallImageList.Images.Count - 1));
+                    list.Close();
+                }
+                finally { app.Disconnect(); }
+            }
+        }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 500 && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
+        }
+
+        [Fact]
         public void TheTransferWindowHasAnImageForEachTransferState()
         {
             App app;
