@@ -132,6 +132,8 @@ namespace BRADERA.GUI
 
 		private bool minimized = false;
 		private int LogLastLength = 0;
+		// 終了処理中 (Application.Exit raises Closing again for this form)
+		private bool exiting = false;
 		
 		private NewsForm Newsform
 		{
@@ -447,6 +449,13 @@ namespace BRADERA.GUI
 		/// <param name="e"></param>
 		private void ChatForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
+			// Application.Exit at the end raises Closing again for this form. Mono's Exit does not
+			// guard against that, so without this the handler recursed until the stack ran out.
+			if(exiting)
+			{
+				return;
+			}
+			exiting = true;
 			bool closeFlag = false;
 
 			// Scripts can set closeFlag to ask for the close to be cancelled.
