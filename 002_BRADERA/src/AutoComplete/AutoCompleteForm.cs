@@ -319,7 +319,6 @@ namespace BRADERA.AutoComplete
 				}else{
 					e.Graphics.DrawLine(new Pen(Color.FromArgb(100,200,200,200),2),new Point(e.Bounds.X+40,e.Bounds.Y+e.Bounds.Height/2),new Point(e.Bounds.X+e.Bounds.Width-10,e.Bounds.Y+e.Bounds.Height/2));
 				}
-				e.Graphics.Dispose();
 			}
 		}
 

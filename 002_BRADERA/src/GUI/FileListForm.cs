@@ -3065,8 +3065,6 @@ namespace BRADERA.GUI
 			}
 			
 			e.Graphics.DrawString(OldRequestBox.Items[e.Index].ToString(),OldRequestBox.Font,new SolidBrush(c),new Point(e.Bounds.X + 17, e.Bounds.Y + 1));
-			// Disposes the Graphics passed in by the event.
-			e.Graphics.Dispose();
 		}
 
 		private void OldRequestBox_DoubleClick(object sender, System.EventArgs e)

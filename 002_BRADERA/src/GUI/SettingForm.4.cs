@@ -484,7 +484,6 @@ namespace BRADERA.GUI
 						e.Graphics.DrawRectangle(selectedPen, e.Bounds.X + 1, e.Bounds.Y + 1, e.Bounds.X + 35 + 8 + 235 + 4, e.Bounds.Height - 4);
 					}
 					e.Graphics.DrawString(((IconItem)IconViewList.Items[e.Index]).Number.ToString(), iconNumberFont, numberBrush, e.Bounds.X + 1 + 8, (e.Bounds.Y + e.Bounds.Height / 2 - iconNumberFont.Height / 2));
-					e.Graphics.Dispose();
 				}
 			}
 			catch (Exception) {}

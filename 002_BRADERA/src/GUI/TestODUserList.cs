@@ -202,7 +202,6 @@ namespace BRADERA.GUI
                     e.Graphics.DrawRectangle(new Pen(Color.FromArgb(120, SystemColors.Highlight)), e.Bounds.X + 1, e.Bounds.Y + 1, e.Bounds.Width - 3, e.Bounds.Height - 4);
                 }
                 e.Graphics.DrawString(((UserItem) this.listBox1.Items[e.Index]).UserName, this.app.Setting.UserListFont, new SolidBrush(((UserItem) this.listBox1.Items[e.Index]).UserNameColor), (float) (e.Bounds.X + 40), (float) (e.Bounds.Y + 4));
-                e.Graphics.Dispose();
             }
         }
 
