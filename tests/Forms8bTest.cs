@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using BRADERA.DOC;
@@ -15,58 +16,75 @@ namespace BRADERA.Tests
     {
         static readonly string Option = Path.Combine(Application.StartupPath, "Option");
 
-        // Runs act on the first shown form of type T, from inside the modal loop that shows it.
+        // Runs act on the first shown form of type T, from inside the modal loop that shows it; a
+        // failure closes that form and is thrown again by Check.
+        static Exception failed;
         static void When<T>(Action<T> act) where T : Form
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                T found = null;
-                foreach (Form f in Application.OpenForms) if (f is T && f.Visible) found = (T)f;
+                T found = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
                 if (found == null) return;
                 timer.Stop();
-                act(found);
+                try { act(found); } catch (Exception x) { failed = x; found.Close(); }
             };
             timer.Start();
+        }
+
+        static void Check() { if (failed != null) { var x = failed; failed = null; throw new Exception("in a dialog", x); } }
+
+        static void WaitFor(Func<bool> done)
+        {
+            for (int i = 0; i < 100 && !done(); i++) { Application.DoEvents(); Thread.Sleep(50); }
         }
 
         static void Click(object form, string handler) { TestApp.Call(form, handler, null, EventArgs.Empty); }
 
         [Fact]
-        public void TrackerAddedAndEditedStaysInTheList()
+        public void TrackerAddedAndEditedStaysInTheListAndListsItsServers()
         {
             Directory.CreateDirectory(Option);
             File.Delete(Path.Combine(Option, "TrackerList.bin"));
             App app;
             TestApp.CreateMainWindow(out app);
-            var form = new TrackerFormParent(app);
-            form.Show();
-            When<AddTrackerDialog>(d =>
+            using (var server = new StandInServer())
             {
-                ((TextBox)TestApp.Get(d, "NameBox")).Text = "local";
-                ((TextBox)TestApp.Get(d, "AddressBox")).Text = "127.0.0.1:6801";
-                Click(d, "OKBtn_Click");
-            });
-            Click(form, "AddMenu_Click");
-            var list = (ListView)TestApp.Get(form, "TrackerListView");
-            Assert.Equal(1, list.Items.Count);
-            Assert.Equal("127.0.0.1:6801", list.Items[0].SubItems[1].Text);
+                string address = "127.0.0.1:" + server.TrackerPort;
+                var form = new TrackerFormParent(app);
+                form.Show();
+                When<AddTrackerDialog>(d =>
+                {
+                    ((TextBox)TestApp.Get(d, "NameBox")).Text = "local";
+                    ((TextBox)TestApp.Get(d, "AddressBox")).Text = address;
+                    Click(d, "OKBtn_Click");
+                });
+                Click(form, "AddMenu_Click");
+                Check();
+                var list = (ListView)TestApp.Get(form, "TrackerListView");
+                Assert.Equal(new[] { "local", address }, new[] { list.Items[0].Text, list.Items[0].SubItems[1].Text });
 
-            list.Items[0].Selected = true;
-            Click(form, "EditMenu_Click");
-            AddTrackerDialog edit = null;
-            foreach (Form f in Application.OpenForms) if (f is AddTrackerDialog) edit = (AddTrackerDialog)f;
-            Assert.Equal("local", ((TextBox)TestApp.Get(edit, "NameBox")).Text);
-            ((TextBox)TestApp.Get(edit, "NameBox")).Text = "here";
-            Click(edit, "OKBtn_Click");
-            form.Close();
+                list.Items[0].Selected = true;
+                Click(form, "EditMenu_Click");
+                var edit = Application.OpenForms.OfType<AddTrackerDialog>().Single();
+                Assert.Equal(address, ((TextBox)TestApp.Get(edit, "AddressBox")).Text);
+                ((TextBox)TestApp.Get(edit, "NameBox")).Text = "here";
+                Click(edit, "OKBtn_Click");
+                form.Close();
 
-            var again = new TrackerFormParent(app);
-            again.Show();
-            list = (ListView)TestApp.Get(again, "TrackerListView");
-            Assert.Equal("here", list.Items[0].Text);
-            Assert.Equal("127.0.0.1:6801", list.Items[0].SubItems[1].Text);
-            again.Close();
+                form = new TrackerFormParent(app);
+                form.Show();
+                list = (ListView)TestApp.Get(form, "TrackerListView");
+                Assert.Equal(new[] { "here", address }, new[] { list.Items[0].Text, list.Items[0].SubItems[1].Text });
+
+                list.Items[0].Selected = true;
+                Click(form, "TConnectMenu_Click");
+                var tab = ((TabControl)TestApp.Get(form, "tabControl1")).SelectedTab;
+                var servers = (ListView)TestApp.Get(TestApp.Get(tab, "trackerServers"), "ServerListView");
+                WaitFor(() => servers.Items.Count > 0);
+                Assert.Equal(new[] { "BradServer", "127.0.0.1:" + server.Port }, new[] { servers.Items[0].Text, servers.Items[0].SubItems[3].Text });
+                form.Close();
+            }
         }
 
         [Fact]
@@ -79,26 +97,48 @@ namespace BRADERA.Tests
             ChatForm chat = TestApp.CreateMainWindow(out app);
             When<SettingForm>(sf =>
             {
-                object actions = TestApp.Get(sf, "soundActionControl");
                 When<ActionSoundDialog>(d =>
                 {
                     ((TextBox)TestApp.Get(d, "KeywordBox")).Text = "ping";
                     ((CheckBox)TestApp.Get(d, "DialogCheck")).Checked = true;
                     Click(d, "ApplyBtn_Click");
                 });
-                Click(actions, "AddBtn_Click");
+                Click(TestApp.Get(sf, "soundActionControl"), "AddBtn_Click");
                 Click(sf, "OKBtn_Click");
             });
             chat.SettingMenu_Click(null, EventArgs.Empty);
+            Check();
 
             // The settings are written on a pool thread.
-            for (int i = 0; i < 100 && !(File.Exists(file) && new SettingManager().SAItems != null); i++) Thread.Sleep(50);
-            SAListItem[] items = new SettingManager().SAItems;
-            Assert.Equal(1, items.Length);
-            Assert.Equal("ping", items[0].Keyword);
-            Assert.Equal(Application.StartupPath + @"\Sound\Match_Sound.wav", items[0].SoundFilePath);
-            Assert.True(items[0].Sound);
-            Assert.True(items[0].Dialog);
+            WaitFor(() => File.Exists(file) && new SettingManager().SAItems != null);
+            SAListItem item = new SettingManager().SAItems.Single();
+            Assert.Equal(new[] { "ping", Application.StartupPath + @"\Sound\Match_Sound.wav" }, new[] { item.Keyword, item.SoundFilePath });
+            Assert.True(item.Sound && item.Dialog);
+        }
+
+        [Fact]
+        public void EditingSeveralKeywordActionsKeepsEachKeywordAndSoundFile()
+        {
+            App app = TestApp.Create();
+            var actions = new SoundActionControl(app);
+            var host = new Form();
+            host.Controls.Add(actions);
+            host.Show();
+            var a = new SAListItem { Keyword = "a", SoundFilePath = "a.wav", Sound = true };
+            var b = new SAListItem { Keyword = "b", SoundFilePath = "b.wav", Sound = true };
+            actions.Items = new[] { a, b };
+            a.Selected = b.Selected = true;
+            When<ActionSoundDialog>(d =>
+            {
+                ((CheckBox)TestApp.Get(d, "SoundCheck")).Checked = false;
+                ((CheckBox)TestApp.Get(d, "DialogCheck")).Checked = true;
+                Click(d, "ApplyBtn_Click");
+            });
+            Click(actions, "EditBtn_Click");
+            Check();
+            host.Close();
+            Assert.Equal(new[] { "a", "a.wav", "b", "b.wav" }, new[] { a.Keyword, a.SoundFilePath, b.Keyword, b.SoundFilePath });
+            Assert.True(!a.Sound && !b.Sound && a.Dialog && b.Dialog);
         }
     }
 }
