@@ -23,8 +23,9 @@ namespace BRADERA.GUI
 				{
 					form.Show();
 				}
-				// メッセージループが回る前なので、その場で描画する
+				// メッセージループが回る前なので、その場で描画する(ラベルは別ウインドウ)
 				form.Refresh();
+				foreach(Control c in form.Controls) c.Update();
 			}
 		}
 
