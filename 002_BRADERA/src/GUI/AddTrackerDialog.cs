@@ -171,11 +171,6 @@ namespace BRADERA.GUI
 
 		private void OKBtn_Click(object sender, System.EventArgs e)
 		{
-			// アドレスが空では接続できないので閉じない
-			if(AddressBox.Text.Trim().Equals(""))
-			{
-				return;
-			}
 			if(item == null)
 			{
 				trackerList.AddTracker(NameBox.Text, AddressBox.Text.Trim());

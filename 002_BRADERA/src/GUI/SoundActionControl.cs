@@ -20,7 +20,6 @@ namespace BRADERA.GUI
 		private System.Windows.Forms.ColumnHeader columnHeader4;
 		private System.Windows.Forms.Button AddBtn;
 		private System.Windows.Forms.Button EditBtn;
-		private System.Windows.Forms.Button DeleteBtn;
 
 		/// <summary>
 		/// 必要なデザイナ変数です。
@@ -104,7 +103,6 @@ namespace BRADERA.GUI
 			this.columnHeader4 = new System.Windows.Forms.ColumnHeader();
 			this.AddBtn = new System.Windows.Forms.Button();
 			this.EditBtn = new System.Windows.Forms.Button();
-			this.DeleteBtn = new System.Windows.Forms.Button();
 			this.SuspendLayout();
 			// 
 			// KeywordCheckBox
@@ -170,19 +168,9 @@ namespace BRADERA.GUI
 			this.EditBtn.Text = "編集";
 			this.EditBtn.Click += new System.EventHandler(this.EditBtn_Click);
 			// 
-			// DeleteBtn
-			// 
-			this.DeleteBtn.FlatStyle = System.Windows.Forms.FlatStyle.System;
-			this.DeleteBtn.Location = new System.Drawing.Point(168, 272);
-			this.DeleteBtn.Name = "DeleteBtn";
-			this.DeleteBtn.TabIndex = 4;
-			this.DeleteBtn.Text = "削除";
-			this.DeleteBtn.Click += new System.EventHandler(this.DeleteBtn_Click);
-			// 
 			// SoundActionControl
 			// 
 			this.Controls.AddRange(new System.Windows.Forms.Control[] {
-																		  this.DeleteBtn,
 																		  this.EditBtn,
 																		  this.AddBtn,
 																		  this.listView1,
@@ -208,14 +196,6 @@ namespace BRADERA.GUI
 			{
 				ActionSoundDialog dialog = new ActionSoundDialog(app, listView1);
 				dialog.ShowDialog();
-			}
-		}
-
-		private void DeleteBtn_Click(object sender, System.EventArgs e)
-		{
-			while(listView1.SelectedItems.Count > 0)
-			{
-				listView1.SelectedItems[0].Remove();
 			}
 		}
 	}
