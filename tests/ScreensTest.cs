@@ -100,6 +100,8 @@ namespace BRADERA.Tests
             using (var server = new StandInServer())
             using (var main = ShowMainWindow(out app))
             {
+                // Windows that earlier tests in this process made stay registered by path.
+                FileListForm.OpenForms.Clear();
                 Directory.CreateDirectory(Path.Combine(server.Files, "folder"));
                 File.WriteAllText(Path.Combine(server.Files, "file.txt"), "text");
                 app.Connect("127.0.0.1:" + server.Port, "admin", "admin", "tester", 0);
