@@ -72,6 +72,8 @@ namespace LogViewer
                     System.Windows.Forms.MessageBox.Show("\" " + searchText + " \"が見つかりません", "ログブラウザー", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
                     return;
                 }
+                // Mono's Find returns the index without selecting the match as Windows does.
+                TextViewBox.Select(findStartPoint, searchText.Length);
 
                 if (reverse == false)
                 {

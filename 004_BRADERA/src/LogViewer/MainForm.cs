@@ -779,7 +779,7 @@ namespace LogViewer
 			// The font goes out as the invariant string from the Font TypeConverter, so it reads
 			// back the same under any culture; the .bin name does not mean binary content.
 			FontSerialize("LogBrowserFont.bin",TextViewBox.Font);
-			BRADERA.WindowPositionSetting.Save( this.Location, this.Size, "LogBrowser" );
+			BRADERA.DOC.WindowPositionSetting.Save( this.Location, this.Size, "LogBrowser" );
 			
 			// Panel width, date list height and the colour flag are saved here; LoadWindowConfig
 			// reads back the same element names, so renaming one side loses the setting.
@@ -791,7 +791,7 @@ namespace LogViewer
 			DeserializeFont();
 			// Bounds are set before LoadWindowConfig so the stored panel width is applied to the
 			// restored window size rather than the designer size.
-			this.Bounds=BRADERA.WindowPositionSetting.Load("LogBrowser");
+			this.Bounds=BRADERA.DOC.WindowPositionSetting.Load("LogBrowser");
 			
 			LoadWindowConfig();
 			// LoadWindowConfig sets ColorMenu.Checked from the file, so this check must come after
