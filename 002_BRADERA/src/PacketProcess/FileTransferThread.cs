@@ -175,7 +175,7 @@ namespace BRADERA.PacketProcess
 				int offset = 42 + i * 16;
 				if (System.Text.Encoding.ASCII.GetString(data, offset, 4) == "DATA")
 				{
-					return (uint)((data[offset + 4] << 24) | (data[offset + 5] << 16) | (data[offset + 6] << 8) | data[offset + 7]);
+					return (uint)Packet.ToInt32(data, offset + 4);
 				}
 			}
 			return 0;

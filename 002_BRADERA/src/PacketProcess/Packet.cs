@@ -178,7 +178,7 @@ namespace BRADERA.PacketProcess
 			}
 		}
 
-		private static int ToInt32(byte[] b, int index)
+		internal static int ToInt32(byte[] b, int index)
 		{
 			return (b[index] << 24) | (b[index + 1] << 16) | (b[index + 2] << 8) | b[index + 3];
 		}

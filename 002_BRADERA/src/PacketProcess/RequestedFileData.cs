@@ -48,11 +48,20 @@ namespace BRADERA.PacketProcess
 			all.Write(MyArrayConverter.Int16ToByteArray(1), 0, 2);
 			all.Write(new byte[16], 0, 16);
 			all.Write(MyArrayConverter.Int16ToByteArray(3), 0, 2);
-			all.Write(FourChars("INFO"), 0, 4);
-			all.Write(new byte[8], 0, 8);
-			all.Write(MyArrayConverter.Int32ToByteArray((int)info.Length), 0, 4);
+			all.Write(ForkHeader("INFO", info.Length), 0, 16);
 			info.WriteTo(all);
 			data = all.ToArray();
+		}
+
+		/// <summary>
+		/// フォークのヘッダ: 種類(4) 圧縮(4) 予約(4) サイズ(4)
+		/// </summary>
+		internal static byte[] ForkHeader(string forkType, long size)
+		{
+			byte[] b = new byte[16];
+			System.Text.Encoding.ASCII.GetBytes(forkType, 0, 4, b, 0);
+			Array.Copy(MyArrayConverter.Int32ToByteArray((int)size), 0, b, 12, 4);
+			return b;
 		}
 
 		private static byte[] FourChars(string s)

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Net.Sockets;
 using System.Threading;
-using BRADERA.Helper;
 
 namespace BRADERA.PacketProcess
 {
@@ -171,7 +170,7 @@ namespace BRADERA.PacketProcess
 			{
 				ReceiveAllData.ReadAllData(stream, forkHeader, 0, ForkHeaderSize);
 				string forkType = System.Text.Encoding.ASCII.GetString(forkHeader, 0, 4);
-				long size = (uint)ToInt32(forkHeader, 12);
+				long size = (uint)Packet.ToInt32(forkHeader, 12);
 
 				if (forkType == "DATA")
 				{
@@ -191,9 +190,9 @@ namespace BRADERA.PacketProcess
 		private void Send(NetworkStream stream)
 		{
 			stream.Write(head, 0, head.Length);
-			stream.Write(ForkHeader("DATA", remainSize), 0, ForkHeaderSize);
+			stream.Write(RequestedFileData.ForkHeader("DATA", remainSize), 0, ForkHeaderSize);
 			Copy(fileData.LocalFileStream, stream, remainSize, true);
-			stream.Write(ForkHeader("MACR", 0), 0, ForkHeaderSize);
+			stream.Write(RequestedFileData.ForkHeader("MACR", 0), 0, ForkHeaderSize);
 			stream.Flush();
 		}
 
@@ -234,19 +233,6 @@ namespace BRADERA.PacketProcess
 					remainSize -= length;
 				}
 			}
-		}
-
-		private static byte[] ForkHeader(string forkType, long size)
-		{
-			byte[] b = new byte[ForkHeaderSize];
-			System.Text.Encoding.ASCII.GetBytes(forkType, 0, 4, b, 0);
-			Array.Copy(MyArrayConverter.Int32ToByteArray((int)size), 0, b, 12, 4);
-			return b;
-		}
-
-		private static int ToInt32(byte[] b, int index)
-		{
-			return (b[index] << 24) | (b[index + 1] << 16) | (b[index + 2] << 8) | b[index + 3];
 		}
 	}
 }
