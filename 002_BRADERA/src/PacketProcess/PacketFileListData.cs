@@ -21,7 +21,7 @@ namespace BRADERA.PacketProcess
 		{
 			FileType = Encoding.ASCII.GetString(data, 0, 4);
 			FileCreator = Encoding.ASCII.GetString(data, 4, 4);
-			FileSize = (uint)((data[8] << 24) | (data[9] << 16) | (data[10] << 8) | data[11]);
+			FileSize = (uint)Packet.ToInt32(data, 8);
 			int length = (data[18] << 8) | data[19];
 			FileName = SupportClass.GetEncodedString(SettingManager.EncodeName, data, 20, length);
 		}
