@@ -58,7 +58,8 @@ namespace BRADERA.Tests
                 WaitFor(() => Text(news, "statusBar") == "レディ");
                 Type(news, "NewsInputBox", "first post");
                 Click(news, "PostBtn");
-                WaitFor(() => Text(news, "NewsViewBox").Contains("first post"));
+                // The broadcast (102) and the reply that clears the box can come in either order.
+                WaitFor(() => Text(news, "NewsViewBox").Contains("first post") && Text(news, "NewsInputBox") == "");
                 Assert.StartsWith("From tester", Text(news, "NewsViewBox"));
                 Assert.Equal("", Text(news, "NewsInputBox"));
 
