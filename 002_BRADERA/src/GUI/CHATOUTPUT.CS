@@ -450,7 +450,8 @@ namespace BRADERA.GUI {
 
 			if(openFileDialog.ShowDialog() == DialogResult.OK &&
 				openFileDialog.FileName.Length > 0) {
-				chatOutput.SaveFile(openFileDialog.FileName,System.Windows.Forms.RichTextBoxStreamType.PlainText);
+				// In the code page of the client's own chat logs (Mono's SaveFile writes plain text as ASCII).
+				System.IO.File.WriteAllText(openFileDialog.FileName,chatOutput.Text,System.Text.Encoding.GetEncoding(932));
 			}
 		}
 

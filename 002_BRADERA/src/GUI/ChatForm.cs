@@ -1073,7 +1073,7 @@ namespace BRADERA.GUI
 			}
 			try
 			{
-				Process.Start(Application.StartupPath + "\\BelremexLogBrowser.exe");
+				Process.Start(System.IO.Path.Combine(Application.StartupPath, "BelremexLogBrowser.exe"));
 			}
 			catch( Exception){}
 		}

@@ -2613,7 +2613,7 @@ namespace BRADERA.GUI
 			{
 				filesPath[count] = requestPath + ":" + FileViewBox.SelectedItems[count].Text;
 			}
-			Clipboard.SetDataObject(filesPath , false);
+			Clipboard.SetDataObject(new DataObject("System.String[]" , filesPath) , false);
 		}
 
 		private void FItemPasteMenu_Click(object sender, System.EventArgs e)
@@ -2800,7 +2800,7 @@ namespace BRADERA.GUI
 		{
 			string[] file = new string[1] ;
 			file[0] = ((FileNode)FileTreeView.SelectedNode).DataFullPath;
-			Clipboard.SetDataObject(file , false);
+			Clipboard.SetDataObject(new DataObject("System.String[]" , file) , false);
 		}
 
 		private void TItemPasteMenu_Click(object sender, System.EventArgs e)

@@ -1221,8 +1221,8 @@ namespace BRADERA.GUI
                     break;
                 
                 case 2:     //完了したファイルを消す
-                    // Items are removed while Items is being enumerated.
-                    foreach (ListViewItem item in TransferView.Items)
+                    // Over a copy: items are removed as the loop goes.
+                    foreach (ListViewItem item in new ArrayList(TransferView.Items))
                     {
                         if (item.ImageIndex == (int)ListState.DownLoadComplete
                             || item.ImageIndex == (int)ListState.UPLoadComplete)
@@ -1241,7 +1241,7 @@ namespace BRADERA.GUI
                     break;
 
                 case 6:     //選択された完了項目を削除
-                    foreach (ListViewItem item in TransferView.SelectedItems)
+                    foreach (ListViewItem item in new ArrayList(TransferView.SelectedItems))
                     {
                         if (item.ImageIndex == (int)ListState.DownLoadComplete
                             || item.ImageIndex == (int)ListState.UPLoadComplete)
@@ -1917,7 +1917,7 @@ namespace BRADERA.GUI
 
         private void SelCompMenu_Click(object sender, EventArgs e)
         {
-            foreach (ListViewItem item in TransferView.SelectedItems)
+            foreach (ListViewItem item in new ArrayList(TransferView.SelectedItems))
             {
                 if (item.ImageIndex == (int)ListState.DownLoadComplete
                     || item.ImageIndex == (int)ListState.UPLoadComplete)

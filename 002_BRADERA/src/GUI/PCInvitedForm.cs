@@ -184,11 +184,9 @@ namespace BRADERA.GUI
 
 		private void PCInvitedForm_Load(object sender, System.EventArgs e)
 		{
-			// Restores the saved position, then fixes the size at 298 by 100 whatever size was
-			// saved.
+			// Restores the saved position and size (the first size ships in Option\, and holds the
+			// layout as the system's font scales it).
 			this.Bounds = WindowPositionSetting.Load("PCInvitedForm");
-			//ウインドウの初期サイズ
-			this.Size = new Size(298,100);
 
 			// Flashing needs both the global flash option and the private chat invite option.
 			if(app.Setting.FlashBarCheck && app.Setting.PCInviteFlashCheck)
