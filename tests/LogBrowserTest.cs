@@ -88,10 +88,42 @@ namespace BRADERA.Tests
             Assert.Equal(5, text.SelectionLength);
         }
 
+        [Fact]
+        public void APrivateChatLeftInTheAfternoonIsFiledOnA24HourClock()
+        {
+            // The clock reads 15:xx: a zone that far from UTC (Etc/GMT-n is n hours east).
+            int east = (15 - DateTime.UtcNow.Hour + 24) % 24;
+            if (east > 14) east -= 24;
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (east > 0 ? "-" : "+") + Math.Abs(east));
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                var app = TestApp.Create();
+                app.Setting.LogFolder = logFolder;
+                new BRADERA.DOC.AutoLogSave(app).SavePC("hello", "srv");
+                string name = Path.GetFileNameWithoutExtension(Directory.GetFiles(Path.Combine(logFolder, "PC", "srv")).Single());
+                Assert.True(int.Parse(name.Split('-')[3]) >= 15, name);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
+
+        [Fact]
+        public void TheVersionDialogShowsTheClientsVersion()
+        {
+            // VersionDialog shows Application.ProductVersion: the program's informational version.
+            var version = typeof(MainForm).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>();
+            Assert.Equal(new BRADERA.DOC.SettingManager().Version, version?.InformationalVersion);
+        }
+
         public void Dispose()
         {
             if (form != null) form.Dispose();
-            Directory.Delete(logFolder, true);
+            if (Directory.Exists(logFolder)) Directory.Delete(logFolder, true);
         }
     }
 }

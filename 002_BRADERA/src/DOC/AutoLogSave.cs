@@ -106,7 +106,7 @@ namespace BRADERA.DOC
 				Directory.CreateDirectory(folder);
 
 				// ファイル名作成
-				string now = DateTime.Now.ToString("yyyy-MM-dd-hh-mm-ss");
+				string now = DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss");
 
 				//ファイル作成
 				using (StreamWriter sw = new StreamWriter(folder + "\\" + now + ".log", true, System.Text.Encoding.GetEncoding(932)))
