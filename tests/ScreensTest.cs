@@ -165,6 +165,30 @@ namespace BRADERA.Tests
             }
         }
 
+        [Fact]
+        public void EachSoundTheClientPlaysShipsBesideIt()
+        {
+            foreach (var name in new[] { "Login", "Logout", "MyLogin", "Msg", "Chat", "Invited_PC", "Complete_Transfer", "Match_Sound" })
+                Assert.True(File.Exists(Path.Combine(Application.StartupPath, "Sound", name + ".wav")), name);
+        }
+
+        [Fact]
+        public void TheFirstBookmarkSavesInTheDefaultFolder()
+        {
+            App app;
+            using (ShowMainWindow(out app))
+            using (var form = new SaveBookmarkForm("127.0.0.1:5500", "guest", "", app))
+            {
+                var bookmarks = new BRADERA.DOC.BookmarkFile(app);
+                // Without the folder the save shows a modal error and the settings window.
+                Assert.True(Directory.Exists(app.Setting.FavoriteFolder));
+                form.FileNameBox.Text = "screens-test";
+                TestApp.Call(form, "SaveBtn_Click", form, EventArgs.Empty);
+                try { Assert.Contains("screens-test", bookmarks.LoadAllBookMarkNames()); }
+                finally { bookmarks.DeleteBookmark("screens-test"); }
+            }
+        }
+
         static Control[] FindAll(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(FindAll(x))).ToArray();
