@@ -48,6 +48,23 @@ namespace BRADERA.Tests
         }
 
         [Fact]
+        public void AnEmptyLoginAsATrackerSendsItLogsInAsGuest()
+        {
+            using (var server = new StandInServer())
+            {
+                App app;
+                using (var main = TestApp.CreateMainWindow(out app))
+                {
+                    main.Show();
+                    app.Connect("127.0.0.1:" + server.Port, "", "", "ゲスト", 128);
+                    WaitFor(() => main.Text == "BradServer - BELREMEX");
+                    Assert.Equal("BradServer - BELREMEX", main.Text);
+                    app.Disconnect();
+                }
+            }
+        }
+
+        [Fact]
         public void TheFileWindowListsAFolderAndItsDownloadButtonFetchesAFile()
         {
             using (var server = new StandInServer())

@@ -24,7 +24,7 @@ namespace BRADERA.Tests
             Data = Path.Combine(dir, "data");
             Directory.CreateDirectory(Files);
             process = Process.Start(new ProcessStartInfo("mono", string.Format("BradServer.exe --port {0} --tracker {1} --files \"{2}\" --data \"{3}\" --slots {4} --parent {5}", Port, TrackerPort, Files, Data, slots, Process.GetCurrentProcess().Id))
-                { UseShellExecute = false, RedirectStandardOutput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
+                { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true, WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory });
             process.OutputDataReceived += delegate { };
             process.BeginOutputReadLine();
             for (int i = 0; ; i++)
@@ -33,6 +33,9 @@ namespace BRADERA.Tests
                 catch (SocketException) { if (i == 100) throw; Thread.Sleep(100); }
             }
         }
+
+        /// <summary>Types a line on the server's console.</summary>
+        public void Say(string line) { process.StandardInput.WriteLine(line); }
 
         static int FreePort()
         {

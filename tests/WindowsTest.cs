@@ -158,6 +158,22 @@ namespace BRADERA.Tests
                 finally { Close(a, b); }
         }
 
+        [Fact]
+        public void AServerMessageOpensTheAdminMessageWindowInEachClient()
+        {
+            App a = null, b = null;
+            using (var server = new StandInServer())
+                try
+                {
+                    var mains = new[] { LogIn(server, "admin", "admin", "alice", out a), LogIn(server, "admin", "admin", "bob", out b) };
+                    Wait(() => mains.All(m => m.Text == "BradServer - BELREMEX"));
+                    server.Say("server restarts at 15:00");
+                    foreach (var app in new[] { a, b })
+                        Assert.Equal("server restarts at 15:00", ((RichTextBox)TestApp.Get(Window<AdminMsgForm>(app), "MsgViewBox")).Text);
+                }
+                finally { Close(a, b); }
+        }
+
         [Theory]
         [InlineData(true)]
         [InlineData(false)]

@@ -1,7 +1,9 @@
 // A stand-in for the chat/file server the client talks to: start, settings, users, chat,
 // messages, private chats and accounts. One process, a thread per connection, all state
-// guarded by one lock (Srv.G). Accounts live in <data>/accounts.txt (made with one admin
-// account when missing); the agreement is <data>/agreement.txt when present.
+// guarded by one lock (Srv.G). Accounts live in <data>/accounts.txt (made with an admin
+// account and the guest account an empty login logs in to when missing); the agreement is
+// <data>/agreement.txt when present. A line typed on the console goes to every logged-in user
+// as a message without a sender (the client's admin message).
 //   mono BradServer.exe --port 5500 --tracker 5498 --files <folder> --data <folder>
 //                       [--name <server name>] [--desc <description>] [--slots <downloads at once>]
 //                       [--parent <process id>: stops when that process has ended]
@@ -106,6 +108,18 @@ namespace BradServer
 			Tracker.Start(TrackerPort);
 			Console.WriteLine("{0}: server on 127.0.0.1:{1}, transfers on {2}, tracker on {3}, files in {4}",
 				Name, Port, Port + 1, TrackerPort, FilesRoot);
+			new Thread(() =>
+			{
+				// A console line goes to every logged-in user; at the end of the input (none, or closed:
+				// Mono then reads a file it opened) the server goes on without it.
+				try
+				{
+					for (string line; (line = Console.ReadLine()) != null; )
+						try { lock (G) Cast(users.Where(o => o.Acc != null), new Tx(104).Add(101, line)); }
+						catch (ArgumentException) { }	// Mono's Shift_JIS fails on characters beyond U+FFFF
+				}
+				catch (IOException) { }
+			}) { IsBackground = true }.Start();
 			while (parent != 0 && Alive(parent)) Thread.Sleep(1000);
 			if (parent != 0) Environment.Exit(0);
 		}
@@ -280,7 +294,8 @@ namespace BradServer
 					string login = W.Inv(t.Get(105));
 					Account a;
 					if (t.Type == 353) a = AccountOf(login);
-					else if (accounts.ContainsKey(login) || login == "") throw new Refuse("そのアカウントは既にあります。");
+					else if (login == "") throw new Refuse("ログイン名を入力してください。");
+					else if (accounts.ContainsKey(login)) throw new Refuse("そのアカウントは既にあります。");
 					else accounts[login] = a = new Account { Login = login };
 					byte[] pass = t.Get(106);
 					if (pass != null && !(pass.Length == 1 && pass[0] == 0)) a.Pass = W.Inv(pass);
@@ -405,6 +420,9 @@ namespace BradServer
 			if (!File.Exists(AccountsFile))
 			{
 				accounts["admin"] = new Account { Login = "admin", Pass = "admin", Nick = "admin", Access = Enumerable.Repeat((byte)0xFF, 8).ToArray() };
+				// Guest: upload, download, read and send chat, private chats, shown in the list, read and post news,
+				// send messages (bits 1 2 9-13 20 21 40); no account or admin rights, and it sees the agreement.
+				accounts["guest"] = new Account { Login = "guest", Nick = "guest", Access = new byte[] { 0x60, 0x7C, 0x0C, 0, 0, 0x80, 0, 0 } };
 				SaveAccounts();
 			}
 			foreach (string line in File.ReadAllLines(AccountsFile))
