@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
@@ -16,18 +17,20 @@ namespace BRADERA.Tests
     /// </summary>
     public class ScreensTest
     {
-        // Runs open(), which shows a modal window; once it is up, check gets it and it is closed.
-        static void Modal<T>(Action open, Func<T, bool> pick, Action<T> check) where T : Form
+        // Runs open(), which shows a modal window; once it is up, each check gets it on a tick of its
+        // own (the window's loop runs in between), and then it is closed.
+        static void Modal<T>(Action open, Func<T, bool> pick, params Action<T>[] checks) where T : Form
         {
             Exception error = null;
+            int done = 0;
             var timer = new System.Windows.Forms.Timer { Interval = 300 };
             timer.Tick += delegate
             {
                 var form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && pick(f));
                 if (form == null) return;
-                timer.Stop();
-                try { check(form); } catch (Exception e) { error = e; }
-                form.Close();
+                if (++done == checks.Length) timer.Stop();
+                try { checks[done - 1](form); } catch (Exception e) { error = e; done = checks.Length; timer.Stop(); }
+                if (done == checks.Length) form.Close();
             };
             timer.Start();
             open();
@@ -56,17 +59,49 @@ namespace BRADERA.Tests
             }
         }
 
-        [Fact]
-        public void TheLoginWindowOpensAndKeepsItsNameHistoryInOption()
+        // Posts a key's press or release (WM_KEYDOWN, WM_KEYUP) to the control that has the focus
+        // then, through Mono's queue (XplatUI is internal), as the keyboard does.
+        static Action<Form> Key(int msg, Keys key)
         {
+            var xplat = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI");
+            var post = xplat.GetMethods(BindingFlags.Static | BindingFlags.NonPublic).First(m => m.Name == "PostMessage" && m.GetParameters().Length == 4);
+            return form => post.Invoke(null, new[] { xplat.GetMethod("GetFocus", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null),
+                Enum.ToObject(post.GetParameters()[1].ParameterType, msg), (IntPtr)(int)key, IntPtr.Zero });
+        }
+
+        [Fact]
+        public void TheLoginWindowOffersTheNameHistoryInOptionAndTabTakesTheChosenName()
+        {
+            string file = Path.Combine(Application.StartupPath, "Option", "DefalutAutoComlAutoC.xml");
+            byte[] before = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            File.WriteAllText(file, "<AutoComplSetting><ListItems><Count>1</Count><ListItem0><Text>admin</Text><ImageIndex>-1</ImageIndex>" +
+                "<Addtional><ACount>1</ACount><TagString0>secret</TagString0></Addtional></ListItem0></ListItems></AutoComplSetting>");
             App app;
-            using (var main = ShowMainWindow(out app))
-                Modal<LoginForm>(() => main.LoginMenu_Click(main, EventArgs.Empty), f => true, login =>
-                {
-                    var names = (AutoComlBox)TestApp.Get(login, "LoginNameBox");
-                    Assert.Equal(Application.StartupPath + "\\Option\\DefalutAutoComlAutoC.xml", names.SavePath);
-                    Assert.NotNull(login.Icon);
-                });
+            LoginForm shown = null;
+            AutoComlBox names = null;
+            try
+            {
+                using (var main = ShowMainWindow(out app))
+                    Modal<LoginForm>(() => main.LoginMenu_Click(main, EventArgs.Empty), f => true, login =>
+                    {
+                        shown = login;
+                        names = (AutoComlBox)TestApp.Get(login, "LoginNameBox");
+                        Assert.Equal(Application.StartupPath + "\\Option\\DefalutAutoComlAutoC.xml", names.SavePath);
+                        Assert.NotNull(login.Icon);
+                        names.Focus();
+                    }, Key(0x100, Keys.A), Key(0x101, Keys.A), Key(0x100, Keys.D), Key(0x101, Keys.D), login =>
+                    {
+                        Assert.Equal("ad", names.Text);
+                        Assert.Equal("admin", ((ListView)TestApp.Get(names.AutoForm, "listView1")).Items[0].Text);
+                    }, Key(0x100, Keys.Down), Key(0x101, Keys.Down), Key(0x100, Keys.Tab), Key(0x101, Keys.Tab),
+                    login => Assert.Equal(new[] { "admin", "secret" }, new[] { names.Text, ((TextBox)TestApp.Get(login, "PasswordBox")).Text }));
+            }
+            finally
+            {
+                // The box writes its list when its window goes.
+                if (shown != null) shown.Dispose();
+                if (before == null) File.Delete(file); else File.WriteAllBytes(file, before);
+            }
         }
 
         [Fact]

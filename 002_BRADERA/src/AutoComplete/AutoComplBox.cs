@@ -553,7 +553,7 @@ namespace BRADERA.AutoComplete
 			{
 				if(m.WParam==VK_TAB)
 				{
-					if(autoForm!=null && autoForm.IsDisposed)
+					if(autoForm!=null && !autoForm.IsDisposed)
 					{
 						ListViewItem item=autoForm.SelectedItem;
 						if(item!=null)
@@ -574,6 +574,11 @@ namespace BRADERA.AutoComplete
 			// having had input.
 			Inputed=true;
 			return base.ProcessKeyMessage (ref m);
+		}
+		//候補リストの表示中はTabでフォーカスを移さず、キーを離した時に候補を取る
+		protected override bool IsInputKey(Keys keyData)
+		{
+			return (keyData==Keys.Tab && autoForm!=null && !autoForm.IsDisposed) || base.IsInputKey(keyData);
 		}
 
 		override protected void OnMouseWheel(MouseEventArgs e)
