@@ -117,6 +117,32 @@ namespace BRADERA.Tests
         }
 
         [Fact]
+        public void KeywordEditedThenCancelledLeavesTheSettingsKeyword()
+        {
+            App app;
+            ChatForm chat = TestApp.CreateMainWindow(out app);
+            app.Setting.SAItems = new[] { new SAListItem { Keyword = "りんご", Sound = true } };
+            When<SettingForm>(sf =>
+            {
+                foreach (string page in new[] { "tabPage6", "tabPage9" }) // 通知 → キーワード
+                    ((TabControl)((TabPage)TestApp.Get(sf, page)).Parent).SelectedTab = (TabPage)TestApp.Get(sf, page);
+                var actions = (SoundActionControl)TestApp.Get(sf, "soundActionControl");
+                When<ActionSoundDialog>(d =>
+                {
+                    ((TextBox)TestApp.Get(d, "KeywordBox")).Text = "ぶどう";
+                    Click(d, "ApplyBtn_Click");
+                });
+                ((ListView)TestApp.Get(actions, "listView1")).Items[0].Selected = true;
+                Click(actions, "EditBtn_Click");
+                Assert.Equal("ぶどう", actions.Items.Single().Keyword);
+                Click(sf, "CanncelBtn_Click");
+            });
+            chat.SettingMenu_Click(null, EventArgs.Empty);
+            Check();
+            Assert.Equal("りんご", app.Setting.SAItems.Single().Keyword);
+        }
+
+        [Fact]
         public void EditingSeveralKeywordActionsKeepsEachKeywordAndSoundFile()
         {
             App app = TestApp.Create();
@@ -127,7 +153,7 @@ namespace BRADERA.Tests
             var a = new SAListItem { Keyword = "a", SoundFilePath = "a.wav", Sound = true };
             var b = new SAListItem { Keyword = "b", SoundFilePath = "b.wav", Sound = true };
             actions.Items = new[] { a, b };
-            a.Selected = b.Selected = true;
+            foreach (ListViewItem item in ((ListView)TestApp.Get(actions, "listView1")).Items) item.Selected = true;
             When<ActionSoundDialog>(d =>
             {
                 ((CheckBox)TestApp.Get(d, "SoundCheck")).Checked = false;
@@ -137,6 +163,8 @@ namespace BRADERA.Tests
             Click(actions, "EditBtn_Click");
             Check();
             host.Close();
+            a = actions.Items[0];
+            b = actions.Items[1];
             Assert.Equal(new[] { "a", "a.wav", "b", "b.wav" }, new[] { a.Keyword, a.SoundFilePath, b.Keyword, b.SoundFilePath });
             Assert.True(!a.Sound && !b.Sound && a.Dialog && b.Dialog);
         }

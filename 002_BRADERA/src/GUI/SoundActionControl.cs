@@ -59,15 +59,18 @@ namespace BRADERA.GUI
 		}
 
 		/// <summary>
-		/// 一覧の項目。設定から渡された項目はそのまま一覧に入るので、閉じる前に
-		/// RemoveAllItemsで一覧から外します。
+		/// 一覧の項目。一覧は渡された項目の写しを編集し、取り出す時も写しを返すので、
+		/// 設定の項目が変わるのはOK・適用で設定し直した時だけです。
 		/// </summary>
 		public SAListItem[] Items
 		{
 			get
 			{
 				SAListItem[] items = new SAListItem[listView1.Items.Count];
-				listView1.Items.CopyTo(items, 0);
+				for(int i = 0; i < items.Length; i++)
+				{
+					items[i] = Copy((SAListItem)listView1.Items[i]);
+				}
 				return items;
 			}
 			set
@@ -76,9 +79,22 @@ namespace BRADERA.GUI
 				// 保存された項目が無い時の設定値はnull
 				if(value != null)
 				{
-					listView1.Items.AddRange(value);
+					foreach(SAListItem item in value)
+					{
+						listView1.Items.Add(Copy(item));
+					}
 				}
 			}
+		}
+
+		private static SAListItem Copy(SAListItem item)
+		{
+			SAListItem copy = new SAListItem();
+			copy.Keyword = item.Keyword;
+			copy.SoundFilePath = item.SoundFilePath;
+			copy.Sound = item.Sound;
+			copy.Dialog = item.Dialog;
+			return copy;
 		}
 
 		#endregion
