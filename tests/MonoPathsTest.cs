@@ -22,27 +22,6 @@ namespace BRADERA.Tests
             for (int i = 0; i < 250 && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
         }
 
-        static Control[] All(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x))).ToArray();
-        }
-
-        // Runs open(), which shows a modal window; once one that pick accepts is up, answer handles it.
-        static void Modal(Action open, Func<Form, bool> pick, Action<Form> answer)
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 200 };
-            timer.Tick += delegate
-            {
-                var form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && pick(f));
-                if (form == null) return;
-                timer.Stop();
-                answer(form);
-            };
-            timer.Start();
-            open();
-            timer.Dispose();
-        }
-
         [Fact]
         public void TheLogBrowserStartsFromTheMainWindowAndStaysUp()
         {
@@ -71,11 +50,11 @@ namespace BRADERA.Tests
             using (var main = TestApp.CreateMainWindow(out app))
             {
                 main.ChatViewBox.Text = "  テスト:  こんにちは";
-                Modal(() => TestApp.Call(main.ChatViewBox.ContextMenu, "SaveChatLogMenu_Click", null, EventArgs.Empty),
+                TestApp.Modal<Form>(() => TestApp.Call(main.ChatViewBox.ContextMenu, "SaveChatLogMenu_Click", null, EventArgs.Empty),
                     f => f.GetType().Name == "DialogForm", dialog =>
                     {
-                        All(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                        All(dialog).OfType<Button>().First(b => b.Text == "Save").PerformClick();
+                        TestApp.FindAll(dialog).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+                        TestApp.FindAll(dialog).OfType<Button>().First(b => b.Text == "Save").PerformClick();
                     });
             }
             Assert.Equal("  テスト:  こんにちは", File.ReadAllText(file, Encoding.GetEncoding(932)));
@@ -177,7 +156,7 @@ namespace BRADERA.Tests
                     form.Show();
                     Application.DoEvents();
                     // Controls inside a scrolling panel are reached by scrolling it.
-                    foreach (Control c in All(form).Where(c => c.Visible && !(c.Parent is ScrollableControl && ((ScrollableControl)c.Parent).AutoScroll)))
+                    foreach (Control c in TestApp.FindAll(form).Where(c => c.Visible && !(c.Parent is ScrollableControl && ((ScrollableControl)c.Parent).AutoScroll)))
                         Assert.True(c.Right <= c.Parent.ClientSize.Width && c.Bottom <= c.Parent.ClientSize.Height, form.Name + "." + c.Name + " " + c.Bounds + " is cut");
                     form.Close();
                 }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using BRADERA.AutoComplete;
@@ -17,27 +16,6 @@ namespace BRADERA.Tests
     /// </summary>
     public class ScreensTest
     {
-        // Runs open(), which shows a modal window; once it is up, each check gets it on a tick of its
-        // own (the window's loop runs in between), and then it is closed.
-        static void Modal<T>(Action open, Func<T, bool> pick, params Action<T>[] checks) where T : Form
-        {
-            Exception error = null;
-            int done = 0;
-            var timer = new System.Windows.Forms.Timer { Interval = 300 };
-            timer.Tick += delegate
-            {
-                var form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && pick(f));
-                if (form == null) return;
-                if (++done == checks.Length) timer.Stop();
-                try { checks[done - 1](form); } catch (Exception e) { error = e; done = checks.Length; timer.Stop(); }
-                if (done == checks.Length) form.Close();
-            };
-            timer.Start();
-            open();
-            timer.Dispose();
-            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
-        }
-
         static ChatForm ShowMainWindow(out App app)
         {
             var main = TestApp.CreateMainWindow(out app);
@@ -82,7 +60,7 @@ namespace BRADERA.Tests
             try
             {
                 using (var main = ShowMainWindow(out app))
-                    Modal<LoginForm>(() => main.LoginMenu_Click(main, EventArgs.Empty), f => true, login =>
+                    TestApp.Modal<LoginForm>(() => main.LoginMenu_Click(main, EventArgs.Empty), f => true, login =>
                     {
                         shown = login;
                         names = (AutoComlBox)TestApp.Get(login, "LoginNameBox");
@@ -109,20 +87,20 @@ namespace BRADERA.Tests
         {
             App app;
             using (var main = ShowMainWindow(out app))
-                Modal<SettingForm>(() => main.SettingMenu_Click(main, EventArgs.Empty), f => true, settings =>
+                TestApp.Modal<SettingForm>(() => main.SettingMenu_Click(main, EventArgs.Empty), f => true, settings =>
                 {
                     TestApp.Call(settings, "IconViewBtn_Click", settings, EventArgs.Empty);
                     Assert.NotEmpty(((ListBox)TestApp.Get(settings, "IconViewList")).Items);
 
                     // The folder picker: the folder chosen in it goes to the download folder box.
                     var box = (TextBox)TestApp.Get(settings, "DownFolderBox");
-                    Modal<Form>(() => TestApp.Call(settings, "FolderBtn_Click", TestApp.Get(settings, "DownFolderBtn"), EventArgs.Empty),
+                    TestApp.Modal<Form>(() => TestApp.Call(settings, "FolderBtn_Click", TestApp.Get(settings, "DownFolderBtn"), EventArgs.Empty),
                         f => !(f is SettingForm) && !(f is ChatForm),
                         dialog =>
                         {
-                            var tree = FindAll(dialog).OfType<TreeView>().First();
+                            var tree = TestApp.FindAll(dialog).OfType<TreeView>().First();
                             tree.SelectedNode = tree.Nodes[0]; // the desktop
-                            FindAll(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                            TestApp.FindAll(dialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
                         });
                     Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), box.Text);
                 });
@@ -224,10 +202,6 @@ namespace BRADERA.Tests
             }
         }
 
-        static Control[] FindAll(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(FindAll(x))).ToArray();
-        }
 
         // A tenth of a second of silence: 8 kHz, 8-bit mono PCM.
         static byte[] Wave()

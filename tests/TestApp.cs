@@ -1,6 +1,10 @@
+using System;
 using System.Collections;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.Serialization;
+using System.Windows.Forms;
 using BRADERA.DOC;
 using BRADERA.GUI;
 
@@ -43,6 +47,32 @@ namespace BRADERA.Tests
         public static object Call(object target, string method, params object[] args)
         {
             return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(target, args);
+        }
+
+        // Runs open(), which shows a modal window; once it is up, each check gets it on a tick of its
+        // own (the window's loop runs in between), and then it is closed.
+        public static void Modal<T>(Action open, Func<T, bool> pick, params Action<T>[] checks) where T : Form
+        {
+            Exception error = null;
+            int done = 0;
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += delegate
+            {
+                var form = Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible && pick(f));
+                if (form == null) return;
+                if (++done == checks.Length) timer.Stop();
+                try { checks[done - 1](form); } catch (Exception e) { error = e; done = checks.Length; timer.Stop(); }
+                if (done == checks.Length) form.Close();
+            };
+            timer.Start();
+            open();
+            timer.Dispose();
+            if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        public static Control[] FindAll(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(FindAll(x))).ToArray();
         }
     }
 }
