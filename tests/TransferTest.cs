@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 using BRADERA.GUI;
+using BRADERA.PacketProcess;
 using Xunit;
 
 namespace BRADERA.Tests
@@ -66,6 +67,23 @@ namespace BRADERA.Tests
                 Assert.Equal("a", File.ReadAllText(Path.Combine(save, "dir", "a.txt")));
                 Assert.Equal("b", File.ReadAllText(Path.Combine(save, "dir", "sub", "b.txt")));
             });
+        }
+
+        // A transfer is handed over while the transfer window's handler waits for the UI thread, which may
+        // then be subscribing for a folder download's next listing: that must not wait for the handover.
+        [Fact]
+        public void HandingOverATransferLeavesTheEventsOpen()
+        {
+            var channel = new EventChannel();
+            bool subscribed = false;
+            channel.AddTransfer += (serial, file, socket) =>
+            {
+                var ui = new Thread(() => channel.FileList += (n, list) => { });
+                ui.Start();
+                subscribed = ui.Join(3000);
+            };
+            channel.OnAddTransfer(1, null, null);
+            Assert.True(subscribed);
         }
 
         [Fact]

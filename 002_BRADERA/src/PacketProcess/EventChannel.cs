@@ -67,7 +67,7 @@ namespace BRADERA.PacketProcess
 		public event UserLeaveEvent UserLeave
 		{
 			// Synchronized locks on this instance. Add and remove are therefore serialized with
-			// each other and with the lock(this) sections in the transfer dispatchers.
+			// each other and with the lock(this) section in OnInitTransferQueNumber.
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add
 			{
@@ -1507,13 +1507,9 @@ namespace BRADERA.PacketProcess
 					AddedTransferEvent evt = (AddedTransferEvent) d;
 					try
 					{
-						// This holds the same instance lock as the accessors and
-						// OnInitTransferQueNumber, so these deliveries never overlap with each
-						// other or with subscription changes.
-						lock (this)
-						{
-							evt(packetSerial, transferFile, transferSocket);
-						}
+						// No lock here: the handler waits for the UI thread, which may be subscribing
+						// or unsubscribing (a folder download), and the accessors lock this instance.
+						evt(packetSerial, transferFile, transferSocket);
 					}
 					catch (Exception exp)
 					{
