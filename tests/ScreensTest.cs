@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -172,8 +173,12 @@ namespace BRADERA.Tests
                     file.Text = path;
                     ((Button)TestApp.Get(dialog, "SoundTestBtn")).PerformClick();
                 }
-                // A sound that fails on its worker thread would end the whole process here.
+                // A sound that fails on its worker thread would end the whole process here, and one
+                // that is never stopped (Mono with no sound device) keeps a worker thread spinning.
                 Thread.Sleep(1000);
+                var cpu = Process.GetCurrentProcess().TotalProcessorTime;
+                Thread.Sleep(1000);
+                Assert.True((Process.GetCurrentProcess().TotalProcessorTime - cpu).TotalMilliseconds < 500);
                 File.Delete(wave);
             }
         }
