@@ -32,15 +32,10 @@ namespace BRADERA.Tests
             }
         }
 
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 250 && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
-        }
-
         static T Opened<T>() where T : Form
         {
             T form = null;
-            WaitFor(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault()) != null);
+            TestApp.WaitFor(() => (form = Application.OpenForms.OfType<T>().FirstOrDefault()) != null);
             return form;
         }
 
@@ -55,18 +50,18 @@ namespace BRADERA.Tests
             {
                 main.FlatNewsMenu_Click(null, EventArgs.Empty);
                 var news = (NewsForm)TestApp.Get(main, "newsForm");
-                WaitFor(() => Text(news, "statusBar") == "レディ");
+                TestApp.WaitFor(() => Text(news, "statusBar") == "レディ");
                 Type(news, "NewsInputBox", "first post");
                 Click(news, "PostBtn");
                 // The broadcast (102) and the reply that clears the box can come in either order.
-                WaitFor(() => Text(news, "NewsViewBox").Contains("first post") && Text(news, "NewsInputBox") == "");
+                TestApp.WaitFor(() => Text(news, "NewsViewBox").Contains("first post") && Text(news, "NewsInputBox") == "");
                 Assert.StartsWith("From tester", Text(news, "NewsViewBox"));
                 Assert.Equal("", Text(news, "NewsInputBox"));
 
                 news.Close();
                 main.FlatNewsMenu_Click(null, EventArgs.Empty);
                 news = (NewsForm)TestApp.Get(main, "newsForm");
-                WaitFor(() => Text(news, "statusBar") == "レディ");
+                TestApp.WaitFor(() => Text(news, "statusBar") == "レディ");
                 Assert.Contains("first post", Text(news, "NewsViewBox"));
                 news.Close();
             });
@@ -85,7 +80,7 @@ namespace BRADERA.Tests
                 Type(info, "NameBox", "c.txt");
                 Type(info, "CommentBox", "note");
                 Click(info, "OKBtn");
-                WaitFor(() => File.Exists(Path.Combine(server.Files, "c.txt")));
+                TestApp.WaitFor(() => File.Exists(Path.Combine(server.Files, "c.txt")));
                 Assert.False(File.Exists(Path.Combine(server.Files, "a.txt")));
                 app.FileSender.RequestFileInfo(":c.txt", true);
                 info = Opened<FileAttributeForm>();
@@ -101,7 +96,7 @@ namespace BRADERA.Tests
                     folder.Show();
                     Type(folder, "FolderNameInputBox", "made");
                     Click(folder, "OKBtn");
-                    WaitFor(() => !File.Exists(Path.Combine(server.Files, "b.txt")) && Directory.Exists(Path.Combine(server.Files, "made")));
+                    TestApp.WaitFor(() => !File.Exists(Path.Combine(server.Files, "b.txt")) && Directory.Exists(Path.Combine(server.Files, "made")));
                     Assert.False(File.Exists(Path.Combine(server.Files, "b.txt")));
                     Assert.True(Directory.Exists(Path.Combine(server.Files, "made")));
                 }
@@ -147,7 +142,7 @@ namespace BRADERA.Tests
                 var handle = main.Handle;
                 TestApp.Set(app.Setting, "BELREMEX_URI", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/page.htm");
                 main.NewBelremexCheckMenu_Click(null, EventArgs.Empty);
-                WaitFor(() => main.ChatViewBox.Text.Contains("9.9.9"));
+                TestApp.WaitFor(() => main.ChatViewBox.Text.Contains("9.9.9"));
                 Assert.Contains("<< BELREMEX 9.9.9がリリースされました。>>", main.ChatViewBox.Text);
             }
             listener.Stop();

@@ -17,11 +17,6 @@ namespace BRADERA.Tests
     /// </summary>
     public class MonoPathsTest
     {
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 250 && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
-        }
-
         [Fact]
         public void TheLogBrowserStartsFromTheMainWindowAndStaysUp()
         {
@@ -34,7 +29,7 @@ namespace BRADERA.Tests
                     try { return File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("BelremexLogBrowser.exe") && File.ReadAllText("/proc/" + p.Id + "/stat").Split(' ')[3] == Process.GetCurrentProcess().Id.ToString(); }
                     catch (IOException) { return false; }
                 });
-                WaitFor(() => browser() != null);
+                TestApp.WaitFor(() => browser() != null);
                 Thread.Sleep(3000);
                 Process started = browser();
                 Assert.NotNull(started);
@@ -76,14 +71,14 @@ namespace BRADERA.Tests
                 {
                     files.Show();
                     var view = (ListView)TestApp.Get(files, "FileViewBox");
-                    WaitFor(() => view.Items.Count == 2);
+                    TestApp.WaitFor(() => view.Items.Count == 2);
                     foreach (ListViewItem item in view.Items) item.Selected = item.Text == "a.txt";
                     TestApp.Call(files, "FItemCutMenu_Click", null, EventArgs.Empty);
                     foreach (ListViewItem item in view.Items) item.Selected = item.Text == "dir";
                     TestApp.Call(files, "FileListViewMenu_Popup", null, EventArgs.Empty);
                     Assert.True(((MenuItem)TestApp.Get(files, "FItemPasteMenu")).Enabled);
                     TestApp.Call(files, "FItemPasteMenu_Click", null, EventArgs.Empty);
-                    WaitFor(() => File.Exists(Path.Combine(server.Files, "dir", "a.txt")));
+                    TestApp.WaitFor(() => File.Exists(Path.Combine(server.Files, "dir", "a.txt")));
                 }
                 app.Disconnect();
                 Assert.False(File.Exists(Path.Combine(server.Files, "a.txt")));
@@ -127,18 +122,18 @@ namespace BRADERA.Tests
             {
                 var handle = main.Handle;
                 app.Connect("127.0.0.1:" + server.Port, "admin", "admin", "tester", 0);
-                WaitFor(() => ((MenuItem)TestApp.Get(main, "AccountCreateMenu")).Enabled);
+                TestApp.WaitFor(() => ((MenuItem)TestApp.Get(main, "AccountCreateMenu")).Enabled);
                 main.AccountCreateMenu_Click(main, EventArgs.Empty);
                 var account = Application.OpenForms.OfType<AccountTableForm>().Single();
                 ((TextBox)TestApp.Get(account, "LogInBox")).Text = "carol";
                 ((TextBox)TestApp.Get(account, "PassBox")).Text = "secret";
                 ((TextBox)TestApp.Get(account, "NameBox")).Text = "Carol";
                 ((Button)TestApp.Get(account, "OKBtn")).PerformClick();
-                WaitFor(() => File.ReadAllText(Path.Combine(server.Data, "accounts.txt")).Contains("carol"));
+                TestApp.WaitFor(() => File.ReadAllText(Path.Combine(server.Data, "accounts.txt")).Contains("carol"));
 
                 var handle2 = second.Handle;
                 other.Connect("127.0.0.1:" + server.Port, "carol", "secret", "carol", 0);
-                WaitFor(() => second.Text == "BradServer - BELREMEX");
+                TestApp.WaitFor(() => second.Text == "BradServer - BELREMEX");
                 Assert.Equal("BradServer - BELREMEX", second.Text);
                 other.Disconnect();
                 app.Disconnect();

@@ -122,11 +122,11 @@ namespace BRADERA.Tests
                 try
                 {
                     var fileMenu = (MenuItem)TestApp.Get(main, "FileMenu");
-                    WaitFor(() => fileMenu.Enabled);
+                    TestApp.WaitFor(() => fileMenu.Enabled, 500);
                     main.FileMenu_Click(main, EventArgs.Empty);
                     var list = Application.OpenForms.OfType<FileListForm>().Single();
                     var view = (ListView)TestApp.Get(list, "FileViewBox");
-                    WaitFor(() => view.Items.Count == 2);
+                    TestApp.WaitFor(() => view.Items.Count == 2, 500);
                     Assert.Equal(new[] { "file.txt", "folder" }, view.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t));
                     // Each entry has its own icon (from the shell, here the stand-in's blank one).
                     Assert.All(view.Items.Cast<ListViewItem>(), i => Assert.InRange(i.ImageIndex, 0, view.SmallImageList.Images.Count - 1));
@@ -134,11 +134,6 @@ namespace BRADERA.Tests
                 }
                 finally { app.Disconnect(); }
             }
-        }
-
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
         }
 
         [Fact]

@@ -21,11 +21,6 @@ namespace BRADERA.Tests
                 .Replace("End Module", "Sub OnChat(m As String) Handles client.Chat\r\nsetting.AutoReplyPMMsg = m\r\nEnd Sub\r\nEnd Module");
         }
 
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 250 && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
-        }
-
         [Fact]
         public void VbMainRunsAndHandlesClientChat()
         {
@@ -38,7 +33,7 @@ namespace BRADERA.Tests
                 Assert.Equal("main ran", app.Setting.AutoReplyPMMsg);
 
                 app.Eventchannel.OnChat("hello");
-                WaitFor(() => app.Setting.AutoReplyPMMsg == "hello");
+                TestApp.WaitFor(() => app.Setting.AutoReplyPMMsg == "hello");
                 Assert.Equal("hello", app.Setting.AutoReplyPMMsg);
                 sm.Dispose();
             }

@@ -12,11 +12,6 @@ namespace BRADERA.Tests
     /// </summary>
     public class ServerTest
     {
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
-        }
-
         static ChatForm LogIn(StandInServer server, out App app)
         {
             var main = TestApp.CreateMainWindow(out app);
@@ -34,12 +29,12 @@ namespace BRADERA.Tests
                 using (var main = LogIn(server, out app))
                 {
                     var users = (ListView)TestApp.Get(TestApp.Get(main, "userList"), "listView");
-                    WaitFor(() => users.Items.Count == 1);
+                    TestApp.WaitFor(() => users.Items.Count == 1, 500);
                     Assert.Equal("テスト", users.Items[0].Text);
                     Assert.Equal("BradServer - BELREMEX", main.Text);
 
                     app.ChatSender.SendChat("こんにちは");
-                    WaitFor(() => main.ChatViewBox.Text.Contains("こんにちは"));
+                    TestApp.WaitFor(() => main.ChatViewBox.Text.Contains("こんにちは"), 500);
                     // the nick right-aligned in 13 bytes (テスト is 6 in Shift_JIS), then ":  " and the text
                     Assert.Contains("\r\n       テスト:  こんにちは", main.ChatViewBox.Text);
                     app.Disconnect();
@@ -57,7 +52,7 @@ namespace BRADERA.Tests
                 {
                     main.Show();
                     app.Connect("127.0.0.1:" + server.Port, "", "", "ゲスト", 128);
-                    WaitFor(() => main.Text == "BradServer - BELREMEX");
+                    TestApp.WaitFor(() => main.Text == "BradServer - BELREMEX", 500);
                     Assert.Equal("BradServer - BELREMEX", main.Text);
                     app.Disconnect();
                 }
@@ -80,7 +75,7 @@ namespace BRADERA.Tests
                 {
                     files.Show();
                     var view = (ListView)TestApp.Get(files, "FileViewBox");
-                    WaitFor(() => view.Items.Count == 2);
+                    TestApp.WaitFor(() => view.Items.Count == 2, 500);
                     Assert.Equal(new[] { "sub", "(1)" }, new[] { view.Items[0].Text, view.Items[0].SubItems[1].Text });
                     Assert.Equal("読んで.txt", view.Items[1].Text);
 
@@ -88,7 +83,7 @@ namespace BRADERA.Tests
                     view.Items[1].Selected = true;
                     TestApp.Call(files, "RequestDownLoad", saved);
                     string got = Path.Combine(saved, "読んで.txt");
-                    WaitFor(() => File.Exists(got));
+                    TestApp.WaitFor(() => File.Exists(got), 500);
                     Assert.Equal("中身です", File.ReadAllText(got));
                     app.Disconnect();
                 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Serialization;
+using System.Threading;
 using System.Windows.Forms;
 using BRADERA.DOC;
 using BRADERA.GUI;
@@ -68,6 +69,12 @@ namespace BRADERA.Tests
             open();
             timer.Dispose();
             if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        }
+
+        // Runs the message loop until done() holds or tries × 20 ms have passed.
+        public static void WaitFor(Func<bool> done, int tries = 250)
+        {
+            for (int i = 0; i < tries && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
         }
 
         public static Control[] FindAll(Control c)

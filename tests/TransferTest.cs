@@ -36,11 +36,6 @@ namespace BRADERA.Tests
             }
         }
 
-        static void WaitFor(Func<bool> done)
-        {
-            for (int i = 0; i < 500 && !done(); i++) { Application.DoEvents(); Thread.Sleep(20); }
-        }
-
         static bool All(ListView.ListViewItemCollection items, FileTransferForm.ListState state)
         {
             return items.Cast<ListViewItem>().All(i => i.ImageIndex == (int)state);
@@ -59,10 +54,10 @@ namespace BRADERA.Tests
                 {
                     files.Show();
                     var view = (ListView)TestApp.Get(files, "FileViewBox");
-                    WaitFor(() => view.Items.Count == 1);
+                    TestApp.WaitFor(() => view.Items.Count == 1, 500);
                     view.Items[0].Selected = true;
                     TestApp.Call(files, "RequestDownLoad", save);
-                    WaitFor(() => items.Count == 2 && All(items, FileTransferForm.ListState.DownLoadComplete));
+                    TestApp.WaitFor(() => items.Count == 2 && All(items, FileTransferForm.ListState.DownLoadComplete), 500);
                 }
                 Assert.Equal("a", File.ReadAllText(Path.Combine(save, "dir", "a.txt")));
                 Assert.Equal("b", File.ReadAllText(Path.Combine(save, "dir", "sub", "b.txt")));
@@ -96,7 +91,7 @@ namespace BRADERA.Tests
                 File.WriteAllBytes(local, data);
                 app.FiletransferForm.AddUPList(new[] { local }, ":", null);
                 app.FiletransferForm.NextTransfer();
-                WaitFor(() => All(items, FileTransferForm.ListState.UPLoadComplete) && File.Exists(remote));
+                TestApp.WaitFor(() => All(items, FileTransferForm.ListState.UPLoadComplete) && File.Exists(remote), 500);
                 Assert.True(All(items, FileTransferForm.ListState.UPLoadComplete));
                 Assert.Equal(data, File.ReadAllBytes(remote));
             });
@@ -114,7 +109,7 @@ namespace BRADERA.Tests
                 File.WriteAllBytes(Path.Combine(save, "resume.bin.hpf"), part);
                 app.FiletransferForm.AddDownList(new[] { ":resume.bin" }, save, data.Length);
                 app.FiletransferForm.NextTransfer();
-                WaitFor(() => All(items, FileTransferForm.ListState.DownLoadComplete));
+                TestApp.WaitFor(() => All(items, FileTransferForm.ListState.DownLoadComplete), 500);
                 Assert.Equal(part.Concat(data.Skip(part.Length)), File.ReadAllBytes(Path.Combine(save, "resume.bin")));
             });
         }
@@ -127,7 +122,7 @@ namespace BRADERA.Tests
                 app.FiletransferForm.AddDownList(new[] { ":missing.bin" }, save, 10);
                 app.FiletransferForm.NextTransfer();
                 Assert.True(File.Exists(Path.Combine(save, "missing.bin.hpf")));
-                WaitFor(() => items.Count == 0);
+                TestApp.WaitFor(() => items.Count == 0, 500);
                 Assert.Empty(items);
                 Assert.False(File.Exists(Path.Combine(save, "missing.bin.hpf")));
             });
@@ -147,7 +142,7 @@ namespace BRADERA.Tests
                 app.FiletransferForm.NextTransfer();
                 Assert.Equal(new[] { (int)FileTransferForm.ListState.DownLoading, (int)FileTransferForm.ListState.DownLoadWaiting },
                     items.Cast<ListViewItem>().Select(i => i.ImageIndex).ToArray());
-                WaitFor(() => All(items, FileTransferForm.ListState.DownLoadComplete));
+                TestApp.WaitFor(() => All(items, FileTransferForm.ListState.DownLoadComplete), 500);
                 Assert.True(All(items, FileTransferForm.ListState.DownLoadComplete));
             });
         }
