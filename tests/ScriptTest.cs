@@ -42,8 +42,8 @@ namespace BRADERA.Tests
         [Fact]
         public void BootScriptRunsWhenTheMainWindowStarts()
         {
-            string dir = Path.Combine(Application.StartupPath, "Script"), vb = Path.Combine(dir, "boottest.vb");
-            Directory.CreateDirectory(dir);
+            // Script\ is the build's: a fresh bin/ must hold it.
+            string vb = Path.Combine(Application.StartupPath, "Script", "boottest.vb");
             var sm = new ScriptManager(TestApp.Create(), false);
             File.WriteAllText(vb, Script(sm, "setting.AutoReplyPMMsg = \"booted\""));
             File.WriteAllText(Path.ChangeExtension(vb, "conf"), "True\r\n");

@@ -67,8 +67,6 @@ namespace BRADERA.Tests
                 Directory.CreateDirectory(Path.Combine(server.Files, "sub"));
                 File.WriteAllText(Path.Combine(server.Files, "sub", "x.bin"), "");
                 File.WriteAllText(Path.Combine(server.Files, "読んで.txt"), "中身です");
-                string saved = Path.Combine(server.Data, "down");
-                Directory.CreateDirectory(saved);
                 App app;
                 using (LogIn(server, out app))
                 using (var files = new FileListForm(":", app))
@@ -81,10 +79,12 @@ namespace BRADERA.Tests
 
                     app.Setting.AutoStartTransferCheck = true;
                     view.Items[1].Selected = true;
-                    TestApp.Call(files, "RequestDownLoad", saved);
-                    string got = Path.Combine(saved, "読んで.txt");
+                    // ダウンロード saves into the settings' default folder, .\DownLoads, which the build makes.
+                    TestApp.Call(files, "FDownLoadMenu_Click", null, EventArgs.Empty);
+                    string got = Path.Combine(app.Setting.DownloadFolder, "読んで.txt");
                     TestApp.WaitFor(() => File.Exists(got), 500);
-                    Assert.Equal("中身です", File.ReadAllText(got));
+                    try { Assert.Equal("中身です", File.ReadAllText(got)); }
+                    finally { File.Delete(got); }
                     app.Disconnect();
                 }
             }
