@@ -143,6 +143,7 @@ namespace BRADERA.Mail{
 		/// <param name="subject">題名</param>
 		/// <exception cref="System.Exception">メールの送信に失敗した時</exception>
 		public virtual void Send( string body, string subject ){
+			lock( this ){
 			mailMessage.From = "\"" + senderName + "\"" +
 				"<" + senderAddress + ">";
 
@@ -169,6 +170,7 @@ namespace BRADERA.Mail{
 				}
 			}catch( Exception e ){
 				throw e;
+			}
 			}
 		}
 
