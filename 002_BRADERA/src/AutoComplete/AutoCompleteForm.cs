@@ -17,7 +17,7 @@ namespace BRADERA.AutoComplete
 	public class AutoCompleteForm : System.Windows.Forms.Form {
 		
 		[DllImport("user32.dll",EntryPoint="SendMessage")] 
-		public static extern long SendMessage(IntPtr hWnd,uint Msg,long wParam,long lParam);
+		public static extern IntPtr SendMessage(IntPtr hWnd,uint Msg,IntPtr wParam,IntPtr lParam);
 
 		private System.Windows.Forms.ListView listView1;
 		private System.Windows.Forms.ColumnHeader columnHeader1;
@@ -247,7 +247,7 @@ namespace BRADERA.AutoComplete
 			}
 			// Each tick scrolls one line, so with the 200 ms interval this is about five lines a
 			// second.
-			SendMessage(listView1.Handle,WM_VSCROLL,wparam,10);
+			SendMessage(listView1.Handle,WM_VSCROLL,new IntPtr(wparam),new IntPtr(10));
 		}
 
 		private void listView1_SelectedIndexChanged(object sender, System.EventArgs e)
