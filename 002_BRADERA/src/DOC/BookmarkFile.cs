@@ -90,6 +90,7 @@ namespace BRADERA.DOC
                     // before the string.
                     fr.Position = 136;
                     fr.Read(loginNameBytes, 0, loginNameBytes.Length);
+                    loginNameBytes[loginNameBytes.Length - 1] = 0;
 
                     loginName = TrimBytes(loginNameBytes);
 
@@ -103,7 +104,7 @@ namespace BRADERA.DOC
 
                     //-----
                     ++fr.Position;
-                    StreamReader sr = new StreamReader(fr);
+                    StreamReader sr = new StreamReader(fr, System.Text.Encoding.GetEncoding(932));
                     address = sr.ReadToEnd();
                     address = TrimBytes(System.Text.Encoding.GetEncoding(932).GetBytes(address));
                 }
@@ -201,7 +202,8 @@ namespace BRADERA.DOC
                     // ファイルの先頭にHTscというのをつける
                     fs.Write(System.Text.Encoding.ASCII.GetBytes("HTsc"), 0, 4);
 
-                    BinaryWriter bw = new BinaryWriter(fs);
+                    System.Text.Encoding sjis = System.Text.Encoding.GetEncoding(932);
+                    BinaryWriter bw = new BinaryWriter(fs, sjis);
 
                     // 1
                     bw.Write(IPAddress.NetworkToHostOrder((short)1));
@@ -213,22 +215,22 @@ namespace BRADERA.DOC
                     //-----
                     bw.Write(loginName);
                     // Each field takes 34 bytes: a 1-byte length prefix, the text, then zero
-                    // padding. The padding count uses character length, so a name of 34 or more
-                    // characters makes a negative array size and the write fails into the catch
+                    // padding. The padding count uses byte length, so a name of 34 or more
+                    // bytes makes a negative array size and the write fails into the catch
                     // below.
-                    bw.Write(new byte[34 - loginName.Length - 1]);
+                    bw.Write(new byte[34 - sjis.GetByteCount(loginName) - 1]);
 
                     //-----
                     bw.Write(password);
-                    bw.Write(new byte[34 - password.Length - 1]);
+                    bw.Write(new byte[34 - sjis.GetByteCount(password) - 1]);
 
                     //-----
                     bw.Write(address);
                     // The address is the last field, so a long address is written in full with no
                     // padding.
-                    if (address.Length < 34)
+                    if (sjis.GetByteCount(address) < 34)
                     {
-                        bw.Write(new byte[34 - address.Length - 1]);
+                        bw.Write(new byte[34 - sjis.GetByteCount(address) - 1]);
                     }
 
                     bw.Close();
@@ -302,9 +304,9 @@ namespace BRADERA.DOC
         /// <returns></returns>
         private string TrimBytes(byte[] target)
         {
-            // If no zero byte is found, c stays 0 and an empty string is returned rather than the
-            // full buffer.
-            int c = 0;
+            // If no zero byte is found, c stays at the buffer length and the full buffer is
+            // returned.
+            int c = target.Length;
             for (int i = 0; i < target.Length; ++i)
             {
                 if (target[i] == 0)
