@@ -1859,6 +1859,7 @@ namespace BRADERA.DOC
 								xr.Read();
 								break;
 							case "DownloadFolder":
+								if(xr.IsEmptyElement) { downFolder = Application.StartupPath + "\\DownLoads"; break; }
 								xr.Read();
 								downFolder = xr.Value;
 								// On load an empty folder becomes an absolute path under
@@ -1868,12 +1869,14 @@ namespace BRADERA.DOC
 								xr.Read();
 								break;
 							case "FavoriteFolder":
+								if(xr.IsEmptyElement) { favoriteFolder = Application.StartupPath + "\\お気に入り"; break; }
 								xr.Read();
 								favoriteFolder = xr.Value;
 								if(favoriteFolder.Equals("")) favoriteFolder = Application.StartupPath + "\\お気に入り";
 								xr.Read();
 								break;
 							case "LogFolder":
+								if(xr.IsEmptyElement) { logFolder = Application.StartupPath + "\\Log"; break; }
 								xr.Read();
 								// This case reads only to the text node. The loop's next Read
 								// lands on the end tag, which the element filter above skips.
