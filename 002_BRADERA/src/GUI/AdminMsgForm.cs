@@ -280,7 +280,7 @@ namespace BRADERA.GUI
 			SaveFileDialog SaveDlg = new SaveFileDialog();
 			SaveDlg.Filter = "txt files (*.txt)|*.txt";
 			SaveDlg.FilterIndex = 1 ;
-			SaveDlg.DefaultExt = "txt files | *.txt";
+			SaveDlg.DefaultExt = "txt";
 			SaveDlg.RestoreDirectory = true ;
 
 			//保存する
