@@ -461,6 +461,11 @@ namespace BRADERA.GUI
 			// Scripts can set closeFlag to ask for the close to be cancelled.
 			app.Eventchannel.OnBelremexClosing(ref closeFlag);
 			e.Cancel = closeFlag;
+			if(closeFlag)
+			{
+				exiting = false;
+				return;
+			}
 			// A minimized window is set back to Normal before saving, so the stored position and
 			// size are those of a visible window.
 			if(this.WindowState != FormWindowState.Maximized)
