@@ -740,10 +740,16 @@ namespace BRADERA.GUI
 				if(dr == DialogResult.Yes)
 				{
 					this.SaveOverrideScript ();
+					if(this.textChanged == true)
+					{
+						e.Cancel = true;
+						return;
+					}
 				}
 				else if(dr == DialogResult.Cancel)
 				{
 					e.Cancel = true;
+					return;
 				}
 			}
 
