@@ -43,6 +43,7 @@ namespace BRADERA.GUI
         private MenuItem mnuOpenScript;
         private ToolBarButton tbOpenScript;
         private ScriptLoader loader;
+        private bool scriptRestarted;
 
 		#region Constructor
         /// <summary>
@@ -368,6 +369,7 @@ namespace BRADERA.GUI
         {
             // Restarts the scripts without saving, so the last saved check states apply again.
             this.app.ScriptBootMgr.RunScript();
+            this.scriptRestarted = true;
             this.Close();
         }
 
@@ -572,6 +574,7 @@ namespace BRADERA.GUI
             // Restart only after every item has saved its config, so the scripts that start are
             // the ones the user just checked.
             this.app.ScriptBootMgr.RunScript();
+            this.scriptRestarted = true;
             this.Close();
         }
 
@@ -595,6 +598,11 @@ namespace BRADERA.GUI
         {
             // Runs on every close path, including OK, Cancel and the title bar.
             WindowPositionSetting.Save(this, "ScriptSettingForm");
+            if (!this.scriptRestarted)
+            {
+                this.app.ScriptBootMgr.RunScript();
+                this.scriptRestarted = true;
+            }
         }
     }
 }
