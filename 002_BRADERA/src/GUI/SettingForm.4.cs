@@ -346,6 +346,7 @@ namespace BRADERA.GUI
 			// preview is held at a time.
 			if (newIcon != null)
 			{
+				IconViewBox.BackgroundImage = null;
 				newIcon.Dispose();
 			}
 
