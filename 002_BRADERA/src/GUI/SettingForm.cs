@@ -445,16 +445,16 @@ namespace BRADERA.GUI
 			app.Setting.PCInviteFlashCheck = PCInviteFlashCheck.Checked;
 			app.Setting.FileListSingletonCheck = FileListSingletonCheck.Checked; 
 			app.Setting.IENewWindowCheck = IENewWindowCheck.Checked;
-			// An empty box falls back to 1024 before Convert.ToInt32 is reached, thanks to
-			// short-circuit ||. Text the typing filter let through but that exceeds Int32, such as
-			// "99999999999", would make Convert.ToInt32 throw.
-			if((this.UploadBufferBox.Text.Equals("") == true) || (Convert.ToInt32(this.UploadBufferBox.Text) <= 0))
+			// An empty box, or text the typing filter let through but that exceeds Int32, such as
+			// "99999999999", fails to parse and falls back to 1024.
+			int uploadBuffer;
+			if((int.TryParse(this.UploadBufferBox.Text, out uploadBuffer) == false) || (uploadBuffer <= 0))
 			{
 				app.Setting.UploadBufferSize = 1024;
 			}
 			else
 			{
-				app.Setting.UploadBufferSize = Convert.ToInt32(this.UploadBufferBox.Text);
+				app.Setting.UploadBufferSize = uploadBuffer;
 			}
 			app.Setting.AutoReloadCheck = AutoReloadCheck.Checked;
 			app.Setting.KickBANDialogCheck = KickBANDialogCheck.Checked;
