@@ -233,7 +233,10 @@ namespace BRADERA.GUI{
 				// BeginInvoke rather than touching the controls directly.
 				this.BeginInvoke(servDel,new object[]{trackerData});
 			}catch(Exception){
-				this.BeginInvoke(this.showErr,null);
+				try{
+					this.BeginInvoke(this.showErr,null);
+				}catch(Exception){
+				}
 			}
 		}
 		/// <summary>
