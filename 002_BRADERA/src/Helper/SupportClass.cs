@@ -119,7 +119,7 @@ namespace BRADERA.Helper
 			// into the character before it.
 			string temp = System.Text.Encoding.GetEncoding("UTF-8").GetString(bytes, index, length);
 
-			for(int i = 0; i < temp.Length; i++)
+			for(int i = 1; i < temp.Length; i++)
 			{
 				//一文字ずつチェックする
 				if(temp[i] == VoicedSoundMark)
