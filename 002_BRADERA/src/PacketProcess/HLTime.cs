@@ -48,12 +48,12 @@ namespace BRADERA.PacketProcess
 		/// <returns></returns>
 		public static byte[] ToHotlineTime(DateTime dateTime)
 		{
-			// Layout: year 1970 in bytes 0–1, zeros in bytes 2–3, and a 4-byte value from Ticks in
+			// Layout: year in bytes 0–1, zeros in bytes 2–3, and seconds since the start of that year in
 			// bytes 4–7.
 			byte[] retVal = new byte[8];
-			byte[] date = Helper.MyArrayConverter.Int16ToByteArray(1970);
+			byte[] date = Helper.MyArrayConverter.Int16ToByteArray((short)dateTime.Year);
 
-			byte[] timer = Helper.MyArrayConverter.Int32ToByteArray((int)(dateTime.Ticks/1000));
+			byte[] timer = Helper.MyArrayConverter.Int32ToByteArray((int)((dateTime.Ticks - new DateTime(dateTime.Year, 1, 1).Ticks) / TimeSpan.TicksPerSecond));
 
 			retVal = new byte[8];
 			retVal[0] = date[0];
