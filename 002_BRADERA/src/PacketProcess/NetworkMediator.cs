@@ -158,6 +158,11 @@ namespace BRADERA.PacketProcess
             }
             catch (Exception)
             {
+                cntState = false;
+                if (du != null)
+                {
+                    du(false);
+                }
             }
         }
 
@@ -195,8 +200,8 @@ namespace BRADERA.PacketProcess
                         }
                     }
                     catch {}
-                    this.cntState = false;
 				}
+                this.cntState = false;
             }
             catch (Exception) { /*pass*/}
         }
