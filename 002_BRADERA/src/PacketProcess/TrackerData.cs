@@ -104,7 +104,7 @@ namespace BRADERA.PacketProcess
 
 				//サーバーコメント取得
 				comment= Encoding.GetEncoding(932).GetString(commentByte);
-			}catch(System.Exception){}
+			}catch(System.Exception){throw;}
 		}
 	}
 }
