@@ -723,11 +723,15 @@ namespace BRADERA.Script
                 {
                     return;
                 }
+                string original = name;
                 foreach (Delegate d in this.fa.GetInvocationList())
                 {
                     Belremex.ChatEvent s = (Belremex.ChatEvent)d;
                     try
                     {
+                        // name is reset from the original value for each handler, so every
+                        // handler receives the same trimmed name.
+                        name = original;
                         // Strips the leading part of name. The loop stops at the first j where
                         // name[j-1] and name[j] are both non-spaces, then removes the first j-1
                         // characters. For " Bob", j ends at 2 and "Bob" is left. For "ab cd", j
@@ -735,8 +739,6 @@ namespace BRADERA.Script
                         int j = 1 ;
                         char c = ' ';
                         while (name[j++].Equals(' ') || name[j].Equals(c));
-                        // name is reassigned inside the per-handler loop, so the next handler
-                        // receives the already trimmed name.
                         name = name.Remove(0,j-1);
                         if(name.Length > 1){
                             // A trailing ":" is removed first. The ": " check then runs on the
