@@ -820,6 +820,7 @@ namespace BRADERA.Script
 							catch(Exception){;}
 						}
 					}
+					this.userData.RemoveAt(index);
 				}
 			}
 			catch
@@ -861,6 +862,7 @@ namespace BRADERA.Script
 							catch(Exception){;}
 						}
 					}
+					this.userData.Add(new UserData(sock, icon, (short)color, nick, this.scriptObject));
 				}
 				else
 				{
@@ -1025,6 +1027,7 @@ namespace BRADERA.Script
 
 					if (Que[requestID] != null)
 					{
+						if (Que[requestID] is int) break;
 						this.app.Eventchannel.UserList -= new EventChannel.UserListEvent(OnUserListGet);
 						UserData[] res = (UserData[])Que[requestID];
 						Que.Remove(requestID);
@@ -1033,8 +1036,9 @@ namespace BRADERA.Script
 					Thread.Sleep(SLEEPTIME);
 				}
 				// On timeout the handler is detached and null is returned. Callers have to treat
-				// null as "no reply in time".
+				// null as "no reply in time" or a failed request.
 				this.app.Eventchannel.UserList -= new EventChannel.UserListEvent(OnUserListGet);
+				Que.Remove(requestID);
 				return null;
 			}
 			finally
@@ -1113,6 +1117,7 @@ namespace BRADERA.Script
 					Thread.Sleep(SLEEPTIME);
 				}
 				this.app.Eventchannel.UserInfo -= new EventChannel.UserInfoEvent(OnUserInfoGet);
+				Que.Remove(requestID);
 				return string.Empty;
 			}
 			finally
@@ -1227,6 +1232,7 @@ namespace BRADERA.Script
 					Thread.Sleep(SLEEPTIME);
 				}
 				this.app.Eventchannel.FileList -= new EventChannel.FileListEvent(OnFileListGet);
+				Que.Remove(requestID);
 				return null;
 			}
 			finally
@@ -1283,9 +1289,7 @@ namespace BRADERA.Script
 			try
 			{
 				int requestID;
-				// No failure-marker check here, unlike GetUserInfo. A stored int would fail the
-				// HLFileInfo cast, and that exception reaches the caller after the finally
-				// releases the lock.
+				// A stored int is the failure marker; it ends the wait and null is returned.
 				this.app.Eventchannel.FileInfo += new EventChannel.FileInfoEvent(OnFileInfoGet);
 				requestID = this.fileSender.RequestFileInfo(path, false, true);
 
@@ -1296,6 +1300,7 @@ namespace BRADERA.Script
 
 					if (Que[requestID] != null)
 					{
+						if (Que[requestID] is int) break;
 						HLFileInfo res = (HLFileInfo)Que[requestID];
 						this.app.Eventchannel.FileInfo -= new EventChannel.FileInfoEvent(OnFileInfoGet);
 						Que.Remove(requestID);
@@ -1304,6 +1309,7 @@ namespace BRADERA.Script
 					Thread.Sleep(SLEEPTIME);
 				}
 				this.app.Eventchannel.FileInfo -= new EventChannel.FileInfoEvent(OnFileInfoGet);
+				Que.Remove(requestID);
 				return null;
 			}
 			finally
@@ -1439,6 +1445,7 @@ namespace BRADERA.Script
 
 					if (Que[requestID] != null)
 					{
+						if (Que[requestID] is int) break;
 						string res = (string)Que[requestID];
 						this.app.Eventchannel.News -= new EventChannel.NewsEvent(OnFlatNews);
 						Que.Remove(requestID);
@@ -1447,6 +1454,7 @@ namespace BRADERA.Script
 					Thread.Sleep(SLEEPTIME);
 				}
 				this.app.Eventchannel.News -= new EventChannel.NewsEvent(OnFlatNews);
+				Que.Remove(requestID);
 				return string.Empty;
 			}
 			finally
