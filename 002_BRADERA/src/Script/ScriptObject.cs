@@ -17,7 +17,7 @@ namespace BRADERA.Script
 		{
 			this.belremex=belremex;
 			this.client=client;
-
+			this.setting=setting;
 		}
 	}
 }//BRADERA.Script
