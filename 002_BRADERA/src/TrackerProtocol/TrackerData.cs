@@ -115,6 +115,7 @@ namespace BRADERA.TrackerProtocol
 			}
 			catch(Exception)
 			{
+				throw;
 			}
 		}
 	}//TrackerData 読みもと
