@@ -52,12 +52,13 @@ namespace BRADERA.TrackerProtocol
                 receive.Receive(stream,garbage,0,garbage.Length);
                 BinaryReader bReader=new BinaryReader(stream,System.Text.Encoding.BigEndianUnicode);
                 // Each ReadChar takes two big-endian bytes, so both counts are unsigned 16-bit, 0
-                // to 65535. On failure they stay 0.
+                // to 65535. On failure the exception is passed on to the caller.
                 this.serverQuantity=bReader.ReadChar();
                 this.dataNumber=bReader.ReadChar();
             }
             catch(Exception)
             {
+                throw;
             }
         }
 
