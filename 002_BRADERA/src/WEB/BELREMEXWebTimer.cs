@@ -68,6 +68,16 @@ namespace BRADERA.WEB
 			string version=CheckVersion();
 			if(version!=null)
 			{
+				ChatViewBox.Invoke(new AnnounceVersionHandler(AnnounceVersion),new object[]{version});
+				// Stops after the first report, so a new version is announced only once.
+				Stop();
+			}
+		}
+
+		private delegate void AnnounceVersionHandler(string version);
+
+		private void AnnounceVersion(string version)
+		{
 				ChatViewBox.Select(ChatViewBox.Text.Length,0);
 				ChatViewBox.SelectionFont=app.Setting.ChatFont;
 				ChatViewBox.SelectionColor=System.Drawing.Color.FromArgb(app.Setting.UserLogOutColor);
@@ -76,9 +86,6 @@ namespace BRADERA.WEB
 				ChatViewBox.SelectionFont=app.Setting.ChatFont;
 				ChatViewBox.SelectionColor=System.Drawing.Color.FromArgb(app.Setting.UserLogOutColor);
 				ChatViewBox.AppendText("<< "+app.Setting.BELREMEX_DownloadURI+" >>\r\n");		
-				// Stops after the first report, so a new version is announced only once.
-				Stop();
-			}
 		}
 
 
