@@ -2,6 +2,7 @@
  * A stand-in for the few shell32 and user32 entry points that BELREMEX.dll calls and Mono lacks
  * (BELREMEX.dll.config maps shell32.dll and user32.dll here). Built with gcc into bin/libbradstub.so.
  *   SHGetFileInfo  a blank icon for every file type (the file lists' icons).
+ *   DestroyIcon    frees an icon that SHGetFileInfo made.
  *   ShowWindow     shows or hides the window (through Windows Forms, see below); SW_SHOWNA and
  *                  SW_SHOWNOACTIVATE leave the focus where it was.
  *   SetWindowLong  window styles are Mono's own business: nothing to do.
@@ -53,6 +54,13 @@ int SHGetFileInfo(const void *path, int attributes, SHFILEINFO *info, int size, 
 	toIcon(bitmap, &info->hIcon);
 	dispose(bitmap);
 	return info->hIcon != NULL;
+}
+
+int DestroyIcon(void *icon)
+{
+	int (*dispose)(void *) = sym("libgdiplus.so.0", "GdipDisposeImage");
+
+	return dispose && dispose(icon) == 0;
 }
 
 /*

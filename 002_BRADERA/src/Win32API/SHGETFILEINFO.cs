@@ -41,6 +41,20 @@ namespace BRADERA.Win32API
 			int cbFileInfo, 
 			int uFlags);
 
+		[DllImport("user32.dll")]
+		private static extern bool DestroyIcon(IntPtr hIcon);
+
+		// Copies the shell icon into a managed icon and frees the shell's handle.
+		private static System.Drawing.Icon TakeIcon (IntPtr hIcon)
+		{
+			using (System.Drawing.Icon icon = System.Drawing.Icon.FromHandle (hIcon))
+			{
+				System.Drawing.Icon copy = (System.Drawing.Icon)icon.Clone ();
+				DestroyIcon (hIcon);
+				return copy;
+			}
+		}
+
 		// Get the File Icon.
 		public static System.Drawing.Icon GetLargeIcon (string Extension)
 		{
@@ -49,7 +63,7 @@ namespace BRADERA.Win32API
 			SHFILEINFO shfi = new SHFILEINFO();
 			shfi.iIcon = 0;
 			SHGetFileInfo(Extension, 0, ref shfi, Marshal.SizeOf(shfi), SHGFI_USEFILEATTRIBUTES | SHGFI_LARGEICON | SHGFI_ICON);
-			return System.Drawing.Icon.FromHandle (shfi.hIcon);
+			return TakeIcon (shfi.hIcon);
 		}
 
 		/// <summary>
@@ -60,7 +74,7 @@ namespace BRADERA.Win32API
 			SHFILEINFO shfi = new SHFILEINFO();
 			shfi.iIcon = 0;
 			SHGetFileInfo(Extension, 0, ref shfi, Marshal.SizeOf(shfi), SHGFI_USEFILEATTRIBUTES | SHGFI_SMALLICON | SHGFI_ICON);
-			return System.Drawing.Icon.FromHandle (shfi.hIcon);
+			return TakeIcon (shfi.hIcon);
 		}
 
 		public static System.Drawing.Icon GetLargeFolderIcon ()
@@ -69,7 +83,7 @@ namespace BRADERA.Win32API
 			shfi.iIcon = 0;
 			// String.Empty で、フォルダの大サイズアイコンが取得される。
 			SHGetFileInfo("", FILE_ATTRIBUTE_DIRECTORY, ref shfi, Marshal.SizeOf(shfi), SHGFI_USEFILEATTRIBUTES | SHGFI_LARGEICON | SHGFI_ICON);
-			return System.Drawing.Icon.FromHandle (shfi.hIcon);
+			return TakeIcon (shfi.hIcon);
 		}
 
 		public static System.Drawing.Icon GetSmallFolderIcon ()
@@ -78,7 +92,7 @@ namespace BRADERA.Win32API
 			shfi.iIcon = 0;
 			// String.Empty で、フォルダの小サイズアイコンが取得される。
 			SHGetFileInfo("", FILE_ATTRIBUTE_DIRECTORY, ref shfi, Marshal.SizeOf(shfi), SHGFI_USEFILEATTRIBUTES | SHGFI_SMALLICON | SHGFI_ICON);
-			return System.Drawing.Icon.FromHandle (shfi.hIcon);
+			return TakeIcon (shfi.hIcon);
 		}
 
 	}
