@@ -18,6 +18,8 @@ namespace BRADERA.RTF
 		{
 			switch (charSet)
 			{
+				case 0: // ANSI character set
+					return Encoding.GetEncoding("windows-1252");
 				case 1:
 					// Encoding.Default is the machine's ANSI code page, so the same bytes may
 					// decode differently on other systems.
