@@ -56,7 +56,7 @@ namespace BRADERA.RTF
 					// \fs must be tested before \f, since every \fs name also starts with \f.
 					if(ro.Name.StartsWith(@"\fs"))
 						this.FontSize = ro.Value;
-					else if(ro.Name.StartsWith(@"\f"))
+					else if(ro.Name.StartsWith(@"\f") && (ro.Name.Length == 2 || char.IsDigit(ro.Name[2]) || ro.Name[2] == '-'))
 						this.Font = ro.Value;
 					else if(ro.Name.StartsWith(@"\cf"))
 						this.Color = ro.Value;
