@@ -44,7 +44,7 @@ namespace LogViewer
 				findStartPoint = TextViewBox.Find (searchText, findStartPoint, range, find);
 				// A miss returns -1, which stays in findStartPoint, so later calls report not
 				// found until Initialize runs.
-				if (findStartPoint <= 0)
+				if (findStartPoint < 0)
 				{
 					MessageBox.Show ("\" "+searchText+" \"が見つかりません", "ログブラウザー", MessageBoxButtons.OK, MessageBoxIcon.Information );
 					return;
