@@ -619,6 +619,7 @@ namespace LogViewer
 						writer.Write(TextViewBox.Text);
 						writer.Flush();
 					}catch(Exception x) {
+						MessageBox.Show(x.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 						
 						try {
 							writer.Close();
@@ -718,6 +719,7 @@ namespace LogViewer
 						writer.Write(TextViewBox.SelectedText);
 						writer.Flush();
 					}catch (Exception x) {
+						MessageBox.Show(x.Message, "エラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
 
 						try{
 							writer.Close();
