@@ -358,7 +358,7 @@ namespace BRADERA.GUI
 			SaveFileDialog dialog = new SaveFileDialog();
 			dialog.Filter = "txt files (*.txt)|*.txt";
 			dialog.FilterIndex = 1;
-			dialog.DefaultExt = "txt files | *.txt";
+			dialog.DefaultExt = "txt";
 			dialog.RestoreDirectory = true;
 			if(dialog.ShowDialog() == DialogResult.OK && dialog.FileName.Length > 0)
 			{

@@ -950,13 +950,13 @@ namespace BRADERA.GUI
 			{
 				sfd.Filter = "JScript files (*.js)|*.js";
 				sfd.FilterIndex = 1;	
-				sfd.DefaultExt = "JScript files | *.js" ;				
+				sfd.DefaultExt = "js" ;				
 			}
 			else
 			{
 				sfd.Filter = "VBScript files (*.vbs)|*.vb";
 				sfd.FilterIndex = 1;	
-				sfd.DefaultExt = "Visual Basic files | *.vb" ;							
+				sfd.DefaultExt = "vb" ;							
 			}
 			sfd.FilterIndex = 1 ;
 			sfd.RestoreDirectory = true ;

@@ -449,7 +449,7 @@ namespace BRADERA.GUI
 			SaveFileDialog saveFileDialog = new SaveFileDialog();
 			saveFileDialog.Filter = "txt files (*.txt)|*.txt";
 			saveFileDialog.FilterIndex = 1;
-			saveFileDialog.DefaultExt = "txt files | *.txt";
+			saveFileDialog.DefaultExt = "txt";
 			saveFileDialog.RestoreDirectory = true;
 			// The write happens only when the dialog returns OK with a non-empty path. Plain text
 			// is saved, so the quote colours are lost.

@@ -130,7 +130,7 @@ namespace BRADERA.GUI
             SaveFileDialog dialog = new SaveFileDialog();
             dialog.Filter = "txt files (*.txt)|*.txt";
             dialog.FilterIndex = 1;
-            dialog.DefaultExt = "txt files | *.txt";
+            dialog.DefaultExt = "txt";
             dialog.RestoreDirectory = true;
             // The file is written only when the dialog returns OK with a non-empty name. It is
             // saved as plain text, without formatting.

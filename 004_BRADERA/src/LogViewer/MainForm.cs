@@ -606,7 +606,7 @@ namespace LogViewer
 			SaveFileDialog F2=new SaveFileDialog();
 			F2.Filter="txt files (*.txt)|*.txt";
 			F2.FilterIndex=1;
-			F2.DefaultExt="txt files | *.txt";
+			F2.DefaultExt="txt";
 			F2.RestoreDirectory=true;
 			if (F2.ShowDialog()==DialogResult.OK) {
 				if (F2.FileName.Length>0) {
@@ -708,7 +708,7 @@ namespace LogViewer
 			SaveFileDialog F1=new SaveFileDialog();
 			F1.Filter="txt files (*.txt)|*.txt";
 			F1.FilterIndex=1;
-			F1.DefaultExt="txt files | *.txt";
+			F1.DefaultExt="txt";
 			F1.RestoreDirectory=true;
 			if (F1.ShowDialog()==DialogResult.OK) {
 				if (F1.FileName.Length>0) {
