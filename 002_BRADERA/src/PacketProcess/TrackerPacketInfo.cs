@@ -36,7 +36,7 @@ namespace BRADERA.PacketProcess
 
 				serverQuantity = work.ReadChar();
 				dataNumber	= work.ReadChar();
-			}catch(System.Exception){}
+			}catch(System.Exception){throw;}
 		}
 	}
 }
