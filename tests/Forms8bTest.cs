@@ -104,6 +104,8 @@ namespace BRADERA.Tests
                     Click(d, "ApplyBtn_Click");
                 });
                 Click(TestApp.Get(sf, "soundActionControl"), "AddBtn_Click");
+                foreach (string box in new[] { "DownFolderBox", "FavoriteFolderBox", "LogFolderBox" })
+                    ((TextBox)TestApp.Get(sf, box)).Text = "";
                 Click(sf, "OKBtn_Click");
             });
             chat.SettingMenu_Click(null, EventArgs.Empty);
@@ -114,6 +116,10 @@ namespace BRADERA.Tests
             SAListItem item = new SettingManager().SAItems.Single();
             Assert.Equal(new[] { "ping", Application.StartupPath + @"\Sound\Match_Sound.wav" }, new[] { item.Keyword, item.SoundFilePath });
             Assert.True(item.Sound && item.Dialog);
+            // Cleared folder boxes are saved empty and come back as the folders beside the program.
+            var folders = new SettingManager();
+            Assert.Equal(new[] { @"\DownLoads", @"\お気に入り", @"\Log" }.Select(f => Application.StartupPath + f),
+                new[] { folders.DownloadFolder, folders.FavoriteFolder, folders.LogFolder });
         }
 
         [Fact]

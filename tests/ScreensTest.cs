@@ -190,14 +190,17 @@ namespace BRADERA.Tests
         {
             App app;
             using (ShowMainWindow(out app))
-            using (var form = new SaveBookmarkForm("127.0.0.1:5500", "guest", "", app))
+            // A Japanese name, and an address too long for its 34-byte slot to end in a zero.
+            using (var form = new SaveBookmarkForm("chat.example-community-server.jp:5500", "ゲスト", "", app))
             {
                 var bookmarks = new BRADERA.DOC.BookmarkFile(app);
                 // Without the folder the save shows a modal error and the settings window.
                 Assert.True(Directory.Exists(app.Setting.FavoriteFolder));
                 form.FileNameBox.Text = "screens-test";
                 TestApp.Call(form, "SaveBtn_Click", form, EventArgs.Empty);
-                try { Assert.Contains("screens-test", bookmarks.LoadAllBookMarkNames()); }
+                string login, password, address;
+                bookmarks.LoadBookMark("screens-test", out login, out password, out address);
+                try { Assert.Equal(new[] { "ゲスト", "chat.example-community-server.jp:5500" }, new[] { login, address }); }
                 finally { bookmarks.DeleteBookmark("screens-test"); }
             }
         }

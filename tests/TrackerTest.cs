@@ -32,5 +32,35 @@ namespace BRADERA.Tests
                 Assert.Equal(new[] { "5600", "3", "二つ目", "説明です" }, new[] { list[1].Port, list[1].UsersNumber.ToString(), list[1].Name, list[1].Comment });
             }
         }
+
+        [Fact]
+        public void ATrackerThatHangsUpPartwayGivesNoList()
+        {
+            // Two servers: both in the first batch, or one now and one in a batch that never comes.
+            // Only the first server's record arrives before the tracker hangs up.
+            foreach (byte batch in new byte[] { 2, 1 })
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                new Thread(() =>
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    {
+                        NetworkStream stream = client.GetStream();
+                        var hello = new byte[6];
+                        for (int read = 0; read < 6; read += stream.Read(hello, read, 6 - read)) { }
+                        var reply = hello.Concat(new byte[] { 0, 1, 0, 0, 0, 2, 0, batch, 127, 0, 0, 1, 0x15, 0x7C, 0, 1, 0, 0, 1, (byte)'A', 0 }).ToArray();
+                        stream.Write(reply, 0, reply.Length);
+                    }
+                    listener.Stop();
+                }).Start();
+
+                TrackerData[] list = new TrackerData[0];
+                var fetch = new Thread(() => list = new Tracker().ConnectTo("127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port)) { IsBackground = true };
+                fetch.Start();
+                Assert.True(fetch.Join(5000), "batch " + batch);
+                Assert.Null(list);
+            }
+        }
     }
 }
