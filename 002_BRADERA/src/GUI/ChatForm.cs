@@ -728,6 +728,13 @@ namespace BRADERA.GUI
 		{
 			try
 			{
+				// Raised on the connecting thread: the chat view is written on the UI thread (Mono
+				// crashed when the two threads drew the view at once).
+				if(InvokeRequired)
+				{
+					BeginInvoke(new EventChannel.ConnectionFailed(OnSocketFailed),new object[]{address});
+					return;
+				}
 				ChatViewBox.SelectionColor = Color.FromArgb((int)app.Setting.UserLogOutColor);
 				ChatViewBox.AppendText("\r\n<<" + address);
 				ChatViewBox.AppendText(" への接続は失敗しました。>>");
