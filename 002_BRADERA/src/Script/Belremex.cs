@@ -28,32 +28,32 @@ namespace BRADERA.Script
         private OnlineInfo onlineInfo;
         private ScriptObject scriptObject;
 		
-		private Belremex.BeforeSendChatEvent et;
+		private Belremex.BeforeSendChatEvent beforeSendChatHandler;
 		
 		
-		private Belremex.FTEvent eu;
+		private Belremex.FTEvent downCompletedHandler;
 		
 		
-		private Belremex.FTEvent ev;
+		private Belremex.FTEvent downInterruptedHandler;
 		
 		
-		private Belremex.FTEvent ew;
+		private Belremex.FTEvent downErrorHandler;
 		
 		
-		private Belremex.FTEvent ex;
+		private Belremex.FTEvent upCompletedHandler;
 		
 		
-		private Belremex.FTEvent ey;
+		private Belremex.FTEvent upInterruptedHandler;
 		
-		private Belremex.FTEvent ez;
+		private Belremex.FTEvent upErrorHandler;
 		
-		private Belremex.ChatEvent fa;
+		private Belremex.ChatEvent chatHandler;
 		
-		private Belremex.BeforLoginEvent fb;
+		private Belremex.BeforLoginEvent beforLoginHandler;
 		
-		private Belremex.BelremexLoadEvent fc;
+		private Belremex.BelremexLoadEvent loadHandler;
 		
-		private Belremex.BelremexClosingEvent fd;
+		private Belremex.BelremexClosingEvent belremexClosingHandler;
 		
 		// オンラインデータ
         public OnlineInfo OnlineData
@@ -511,13 +511,13 @@ namespace BRADERA.Script
         {
             try
             {
-                if (this.et == null)
+                if (this.beforeSendChatHandler == null)
                 {
                     return;
                 }
                 // Each handler runs in its own try, so one that throws is skipped and the rest
                 // still run.
-                foreach (Delegate d in this.et.GetInvocationList())
+                foreach (Delegate d in this.beforeSendChatHandler.GetInvocationList())
                 {
                     Belremex.BeforeSendChatEvent s = (Belremex.BeforeSendChatEvent)d;
                     try
@@ -543,13 +543,13 @@ namespace BRADERA.Script
             try
             {
                 // Without subscribers, the event channel call ends here.
-                if (this.eu == null) 
+                if (this.downCompletedHandler == null) 
                 {
                     return;
                 }
                 // GetInvocationList takes a snapshot, so handlers added or removed during dispatch
                 // do not affect this pass.
-                foreach (Delegate d in this.eu.GetInvocationList())
+                foreach (Delegate d in this.downCompletedHandler.GetInvocationList())
                 {
                     Belremex.FTEvent s = (Belremex.FTEvent)d;
                     try
@@ -574,11 +574,11 @@ namespace BRADERA.Script
             //ファイル転送中断
             try
             {
-                if (this.ev == null)
+                if (this.downInterruptedHandler == null)
                 {
                     return;
                 }
-                foreach (Delegate d in this.ev.GetInvocationList())
+                foreach (Delegate d in this.downInterruptedHandler.GetInvocationList())
                 {
                     Belremex.FTEvent s = (Belremex.FTEvent)d;
                     try
@@ -603,11 +603,11 @@ namespace BRADERA.Script
             //ファイル転送エラー
             try
             {
-                if (this.ew == null) 
+                if (this.downErrorHandler == null) 
                 {
                     return;
                 }
-                foreach (Delegate d in this.ew.GetInvocationList())
+                foreach (Delegate d in this.downErrorHandler.GetInvocationList())
                 {
                     Belremex.FTEvent s = (Belremex.FTEvent)d;
                     try
@@ -632,11 +632,11 @@ namespace BRADERA.Script
             //ファイル転送完了
             try
             {
-                if (this.ex == null)
+                if (this.upCompletedHandler == null)
                 {
                     return;
                 }
-                foreach (Delegate d in this.ex.GetInvocationList())
+                foreach (Delegate d in this.upCompletedHandler.GetInvocationList())
                 {
                     Belremex.FTEvent s = (Belremex.FTEvent)d;
                     try
@@ -661,11 +661,11 @@ namespace BRADERA.Script
             //ファイル転送中断
             try
             {
-                if (this.ey == null)
+                if (this.upInterruptedHandler == null)
                 {
                     return;
                 }
-                foreach (Delegate d in this.ey.GetInvocationList())
+                foreach (Delegate d in this.upInterruptedHandler.GetInvocationList())
                 {
                     Belremex.FTEvent s = (Belremex.FTEvent)d;
                     try
@@ -690,11 +690,11 @@ namespace BRADERA.Script
             //ファイル転送エラー
             try
             {
-                if (this.ez == null)
+                if (this.upErrorHandler == null)
                 {
                     return;
                 }
-                foreach (Delegate d in this.ez.GetInvocationList())
+                foreach (Delegate d in this.upErrorHandler.GetInvocationList())
                 {
                     Belremex.FTEvent s = (Belremex.FTEvent)d;
                     try
@@ -719,12 +719,12 @@ namespace BRADERA.Script
             //チャットを受信した
             try
             {
-                if (this.fa == null) 
+                if (this.chatHandler == null) 
                 {
                     return;
                 }
                 string original = name;
-                foreach (Delegate d in this.fa.GetInvocationList())
+                foreach (Delegate d in this.chatHandler.GetInvocationList())
                 {
                     Belremex.ChatEvent s = (Belremex.ChatEvent)d;
                     try
@@ -786,14 +786,14 @@ namespace BRADERA.Script
 			add {
 				// Delegate.Combine with a null field returns the value itself, so the first
 				// subscriber needs no special case.
-				this.et = ((Belremex.BeforeSendChatEvent)(Delegate.Combine(this.et, value)));
+				this.beforeSendChatHandler = ((Belremex.BeforeSendChatEvent)(Delegate.Combine(this.beforeSendChatHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
 				// Removing a handler that was never added leaves the field unchanged. Removing the
 				// last one sets it to null, which the dispatch methods check for.
-				this.et = ((Belremex.BeforeSendChatEvent)(Delegate.Remove(this.et, value)));
+				this.beforeSendChatHandler = ((Belremex.BeforeSendChatEvent)(Delegate.Remove(this.beforeSendChatHandler, value)));
 			}
 		}
 		#endregion
@@ -808,12 +808,12 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.eu = ((Belremex.FTEvent)(Delegate.Combine(this.eu, value)));
+				this.downCompletedHandler = ((Belremex.FTEvent)(Delegate.Combine(this.downCompletedHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.eu = ((Belremex.FTEvent)(Delegate.Remove(this.eu, value)));
+				this.downCompletedHandler = ((Belremex.FTEvent)(Delegate.Remove(this.downCompletedHandler, value)));
 			}
 		}
 		#endregion
@@ -828,12 +828,12 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.ev = ((Belremex.FTEvent)(Delegate.Combine(this.ev, value)));
+				this.downInterruptedHandler = ((Belremex.FTEvent)(Delegate.Combine(this.downInterruptedHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.ev = ((Belremex.FTEvent)(Delegate.Remove(this.ev, value)));
+				this.downInterruptedHandler = ((Belremex.FTEvent)(Delegate.Remove(this.downInterruptedHandler, value)));
 			}
 		}
 		#endregion
@@ -848,12 +848,12 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.ew = ((Belremex.FTEvent)(Delegate.Combine(this.ew, value)));
+				this.downErrorHandler = ((Belremex.FTEvent)(Delegate.Combine(this.downErrorHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.ew = ((Belremex.FTEvent)(Delegate.Remove(this.ew, value)));
+				this.downErrorHandler = ((Belremex.FTEvent)(Delegate.Remove(this.downErrorHandler, value)));
 			}
 		}
 		#endregion
@@ -867,12 +867,12 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.ex = ((Belremex.FTEvent)(Delegate.Combine(this.ex, value)));
+				this.upCompletedHandler = ((Belremex.FTEvent)(Delegate.Combine(this.upCompletedHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.ex = ((Belremex.FTEvent)(Delegate.Remove(this.ex, value)));
+				this.upCompletedHandler = ((Belremex.FTEvent)(Delegate.Remove(this.upCompletedHandler, value)));
 			}
 		}
 		#endregion
@@ -886,12 +886,12 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.ey = ((Belremex.FTEvent)(Delegate.Combine(this.ey, value)));
+				this.upInterruptedHandler = ((Belremex.FTEvent)(Delegate.Combine(this.upInterruptedHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.ey = ((Belremex.FTEvent)(Delegate.Remove(this.ey, value)));
+				this.upInterruptedHandler = ((Belremex.FTEvent)(Delegate.Remove(this.upInterruptedHandler, value)));
 			}
 		}
 		#endregion
@@ -905,12 +905,12 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.ez = ((Belremex.FTEvent)(Delegate.Combine(this.ez, value)));
+				this.upErrorHandler = ((Belremex.FTEvent)(Delegate.Combine(this.upErrorHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.ez = ((Belremex.FTEvent)(Delegate.Remove(this.ez, value)));
+				this.upErrorHandler = ((Belremex.FTEvent)(Delegate.Remove(this.upErrorHandler, value)));
 			}
 		}
 		#endregion
@@ -924,12 +924,12 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.fa = ((Belremex.ChatEvent)(Delegate.Combine(this.fa, value)));
+				this.chatHandler = ((Belremex.ChatEvent)(Delegate.Combine(this.chatHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.fa = ((Belremex.ChatEvent)(Delegate.Remove(this.fa, value)));
+				this.chatHandler = ((Belremex.ChatEvent)(Delegate.Remove(this.chatHandler, value)));
 			}
 		}
 		#endregion
@@ -943,12 +943,12 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.fb = ((Belremex.BeforLoginEvent)(Delegate.Combine(this.fb, value)));
+				this.beforLoginHandler = ((Belremex.BeforLoginEvent)(Delegate.Combine(this.beforLoginHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.fb = ((Belremex.BeforLoginEvent)(Delegate.Remove(this.fb, value)));
+				this.beforLoginHandler = ((Belremex.BeforLoginEvent)(Delegate.Remove(this.beforLoginHandler, value)));
 			}
 		}
         /// <summary>
@@ -959,11 +959,11 @@ namespace BRADERA.Script
         {
             try
             {
-                if (this.fb == null)
+                if (this.beforLoginHandler == null)
                 {
                     return;
                 }
-                foreach (Delegate d in this.fb.GetInvocationList())
+                foreach (Delegate d in this.beforLoginHandler.GetInvocationList())
                 {
                     Belremex.BeforLoginEvent s = (Belremex.BeforLoginEvent)d;
                     try
@@ -991,23 +991,23 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.fc = ((Belremex.BelremexLoadEvent)(Delegate.Combine(this.fc, value)));
+				this.loadHandler = ((Belremex.BelremexLoadEvent)(Delegate.Combine(this.loadHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.fc = ((Belremex.BelremexLoadEvent)(Delegate.Remove(this.fc, value)));
+				this.loadHandler = ((Belremex.BelremexLoadEvent)(Delegate.Remove(this.loadHandler, value)));
 			}
 		}
         internal void OnBelremexLoad()
         {
             try
             {
-                if (this.fc == null)
+                if (this.loadHandler == null)
                 {
                     return;
                 }
-                foreach (Delegate d in this.fc.GetInvocationList())
+                foreach (Delegate d in this.loadHandler.GetInvocationList())
                 {
                     Belremex.BelremexLoadEvent s = (Belremex.BelremexLoadEvent)d;
                     try
@@ -1035,12 +1035,12 @@ namespace BRADERA.Script
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			add {
-				this.fd = ((Belremex.BelremexClosingEvent)(Delegate.Combine(this.fd, value)));
+				this.belremexClosingHandler = ((Belremex.BelremexClosingEvent)(Delegate.Combine(this.belremexClosingHandler, value)));
 			}
 			
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 			remove {
-				this.fd = ((Belremex.BelremexClosingEvent)(Delegate.Remove(this.fd, value)));
+				this.belremexClosingHandler = ((Belremex.BelremexClosingEvent)(Delegate.Remove(this.belremexClosingHandler, value)));
 			}
 		}
         /// <summary>
@@ -1051,11 +1051,11 @@ namespace BRADERA.Script
         {
             try
             {
-                if (this.fd == null)
+                if (this.belremexClosingHandler == null)
                 {
                     return;
                 }
-                foreach (Delegate d in this.fd.GetInvocationList())
+                foreach (Delegate d in this.belremexClosingHandler.GetInvocationList())
                 {
                     Belremex.BelremexClosingEvent s = (Belremex.BelremexClosingEvent)d;
                     try
@@ -1150,16 +1150,16 @@ namespace BRADERA.Script
 		{
             try
             {
-                if (this.et != null)
+                if (this.beforeSendChatHandler != null)
                 {
                     // The invocation list is a snapshot, so removing from the field while looping
                     // over it is allowed.
-                    foreach (Delegate d in this.et.GetInvocationList())
+                    foreach (Delegate d in this.beforeSendChatHandler.GetInvocationList())
                     {
                         Belremex.BeforeSendChatEvent s = (Belremex.BeforeSendChatEvent)d;
                         try
                         {
-                            this.et -= s;
+                            this.beforeSendChatHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1172,14 +1172,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.fc != null)
+                if (this.loadHandler != null)
                 {
-                    foreach (Delegate d in this.fc.GetInvocationList())
+                    foreach (Delegate d in this.loadHandler.GetInvocationList())
                     {
                         Belremex.BelremexLoadEvent s = (Belremex.BelremexLoadEvent)d;
                         try
                         {
-                            this.fc -= s;
+                            this.loadHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1192,14 +1192,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.fd != null)
+                if (this.belremexClosingHandler != null)
                 {
-                    foreach (Delegate d in this.fd.GetInvocationList())
+                    foreach (Delegate d in this.belremexClosingHandler.GetInvocationList())
                     {
                         Belremex.BelremexClosingEvent s = (Belremex.BelremexClosingEvent)d;
                         try
                         {
-                            this.fd -= s;
+                            this.belremexClosingHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1212,14 +1212,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.ey != null)
+                if (this.upInterruptedHandler != null)
                 {
-                    foreach (Delegate d in this.ey.GetInvocationList())
+                    foreach (Delegate d in this.upInterruptedHandler.GetInvocationList())
                     {
                         Belremex.FTEvent s = (Belremex.FTEvent)d;
                         try
                         {
-                            this.ey -= s;
+                            this.upInterruptedHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1232,14 +1232,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.ez != null)
+                if (this.upErrorHandler != null)
                 {
-                    foreach (Delegate d in this.ez.GetInvocationList())
+                    foreach (Delegate d in this.upErrorHandler.GetInvocationList())
                     {
                         Belremex.FTEvent s = (Belremex.FTEvent)d;
                         try
                         {
-                            this.ez -= s;
+                            this.upErrorHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1252,14 +1252,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.ex != null)
+                if (this.upCompletedHandler != null)
                 {
-                    foreach (Delegate d in this.ex.GetInvocationList())
+                    foreach (Delegate d in this.upCompletedHandler.GetInvocationList())
                     {
                         Belremex.FTEvent s = (Belremex.FTEvent)d;
                         try
                         {
-                            this.ex -= s;
+                            this.upCompletedHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1272,14 +1272,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.ev != null)
+                if (this.downInterruptedHandler != null)
                 {
-                    foreach (Delegate d in this.ev.GetInvocationList())
+                    foreach (Delegate d in this.downInterruptedHandler.GetInvocationList())
                     {
                         Belremex.FTEvent s = (Belremex.FTEvent)d;
                         try
                         {
-                            this.ev -= s;
+                            this.downInterruptedHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1292,14 +1292,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.ew != null)
+                if (this.downErrorHandler != null)
                 {
-                    foreach (Delegate d in this.ew.GetInvocationList())
+                    foreach (Delegate d in this.downErrorHandler.GetInvocationList())
                     {
                         Belremex.FTEvent s = (Belremex.FTEvent)d;
                         try
                         {
-                            this.ew -= s;
+                            this.downErrorHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1312,14 +1312,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.eu != null)
+                if (this.downCompletedHandler != null)
                 {
-                    foreach (Delegate d in this.eu.GetInvocationList())
+                    foreach (Delegate d in this.downCompletedHandler.GetInvocationList())
                     {
                         Belremex.FTEvent s = (Belremex.FTEvent)d;
                         try
                         {
-                            this.eu -= s;
+                            this.downCompletedHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1332,14 +1332,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.fb != null)
+                if (this.beforLoginHandler != null)
                 {
-                    foreach (Delegate d in this.fb.GetInvocationList())
+                    foreach (Delegate d in this.beforLoginHandler.GetInvocationList())
                     {
                         Belremex.BeforLoginEvent s = (Belremex.BeforLoginEvent)d;
                         try
                         {
-                            this.fb -= s;
+                            this.beforLoginHandler -= s;
                         }
                         catch (Exception)
                         {
@@ -1352,14 +1352,14 @@ namespace BRADERA.Script
             }
             try
             {
-                if (this.fa != null)
+                if (this.chatHandler != null)
                 {
-                    foreach (Delegate d in this.fa.GetInvocationList())
+                    foreach (Delegate d in this.chatHandler.GetInvocationList())
                     {
                         Belremex.ChatEvent s = (Belremex.ChatEvent)d;
                         try
                         {
-                            this.fa -= s;
+                            this.chatHandler -= s;
                         }
                         catch (Exception)
                         {
