@@ -43,13 +43,13 @@ namespace BRADERA.GUI
         protected App app = null;
 
         //デリゲート
-        protected GetUserListDelegate bq;
+        protected GetUserListDelegate getUserListInvoker;
         /// <summary>
         /// The delegates are built once in the constructor, so every BeginInvoke reuses the same
         /// instances.
         /// </summary>
-        protected UserLeaveDelegate br;
-        protected AddChangeUserDelegate bs;
+        protected UserLeaveDelegate userLeaveInvoker;
+        protected AddChangeUserDelegate addChangeUserInvoker;
 
         //デリゲート定義
         protected delegate void AddChangeUserDelegate(int sock, string nick, int icon, int color);
@@ -74,9 +74,9 @@ namespace BRADERA.GUI
             this.iconManager = new IconManager(this.listView.SmallImageList);
             this.app = app;
             this.ChatViewBox = ChatViewBox;
-            bq = new GetUserListDelegate(OnGetUserList);
-            br = new UserListManager.UserLeaveDelegate(OnUserLeave);
-            bs = new AddChangeUserDelegate(OnAddChangeUser);
+            getUserListInvoker = new GetUserListDelegate(OnGetUserList);
+            userLeaveInvoker = new UserListManager.UserLeaveDelegate(OnUserLeave);
+            addChangeUserInvoker = new AddChangeUserDelegate(OnAddChangeUser);
 
             // These events may fire off the UI thread. The *Async handlers only marshal the call
             // onto the list view's thread.
@@ -103,7 +103,7 @@ namespace BRADERA.GUI
             {
                 // The call is queued, so updates arrive on the UI thread in the order they were
                 // posted.
-                listView.BeginInvoke(bq, new object[] { SerialNumber, userList });
+                listView.BeginInvoke(getUserListInvoker, new object[] { SerialNumber, userList });
             }
             catch (Exception) { }
         }
@@ -112,7 +112,7 @@ namespace BRADERA.GUI
         {
             try
             {
-                listView.BeginInvoke(br, new object[] { sock });
+                listView.BeginInvoke(userLeaveInvoker, new object[] { sock });
             }
             catch (Exception) { }
         }
@@ -121,7 +121,7 @@ namespace BRADERA.GUI
         {
             try
             {
-                listView.BeginInvoke(bs, new object[] { sock, nick, icon, color });
+                listView.BeginInvoke(addChangeUserInvoker, new object[] { sock, nick, icon, color });
             }
             catch (Exception) { }
         }
