@@ -14,9 +14,9 @@ namespace BRADERA.PacketProcess
         public event ConnectionChangedEvent OnChangeConnection
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            add { du += value; }
+            add { connectionChangedHandler += value; }
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
-            remove { du -= value; }
+            remove { connectionChangedHandler -= value; }
         }
 
         HLTcpClient HLsocket;
@@ -38,7 +38,7 @@ namespace BRADERA.PacketProcess
         EventChannel eventChannel = new EventChannel();
         TaskManager taskManager = new TaskManager();
 
-        ConnectionChangedEvent du;
+        ConnectionChangedEvent connectionChangedHandler;
         Connector connector;
         App app;
 
@@ -153,15 +153,15 @@ namespace BRADERA.PacketProcess
                 login.SendLoginMsg(LoginName, Password, NickName, icon);
 
                 cntState = true;
-                du(true);
+                connectionChangedHandler(true);
 
             }
             catch (Exception)
             {
                 cntState = false;
-                if (du != null)
+                if (connectionChangedHandler != null)
                 {
-                    du(false);
+                    connectionChangedHandler(false);
                 }
             }
         }
@@ -191,7 +191,7 @@ namespace BRADERA.PacketProcess
                 return;
             }
             try {
-                foreach (ConnectionChangedEvent mdDelg in du.GetInvocationList())
+                foreach (ConnectionChangedEvent mdDelg in connectionChangedHandler.GetInvocationList())
                 {	//１つ目のデリゲートから順に呼び出す。
                     try {
                         if (cntState)
