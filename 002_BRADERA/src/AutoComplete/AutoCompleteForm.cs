@@ -96,14 +96,14 @@ namespace BRADERA.AutoComplete
 		public event ItemChangeEvent SelectedItemEvent{
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			add{
-				bm+=value;
+				selectedItemHandler+=value;
 			}
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove{
-				bm-=value;
+				selectedItemHandler-=value;
 			}
 		}
-		ItemChangeEvent bm;
+		ItemChangeEvent selectedItemHandler;
 
 		/// <summary>
 		/// アイテムを追加するメソッド.
@@ -197,9 +197,9 @@ namespace BRADERA.AutoComplete
 			if(listView1.SelectedItems.Count>0){
 				try{
 					// Each handler is called separately so that one throwing does not stop the
-					// rest. With no subscribers, bm is null and the outer catch absorbs it. The
+					// rest. With no subscribers, selectedItemHandler is null and the outer catch absorbs it. The
 					// form closes either way.
-					foreach(ItemChangeEvent d in this.bm.GetInvocationList()){
+					foreach(ItemChangeEvent d in this.selectedItemHandler.GetInvocationList()){
 						try{
 							d(this.listView1.SelectedItems[0]);
 						}catch(Exception ee){
