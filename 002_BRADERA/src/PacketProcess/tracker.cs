@@ -44,7 +44,7 @@ namespace BRADERA.PacketProcess
 			{
 				IpAddress = serverAddr[0];
 				// Port used when the address has no port part.
-				PortNo = ((short)5498).ToString();
+				PortNo = "5498";
 			}
 
 			try	{

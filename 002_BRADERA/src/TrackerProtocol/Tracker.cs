@@ -46,7 +46,7 @@ namespace BRADERA.TrackerProtocol
             else
             {
                 tmpAddress=internalAddress[0];
-                tmpPortNum=((short)5498).ToString();
+                tmpPortNum="5498";
             }
 
             TrackerData[] trackerData;
