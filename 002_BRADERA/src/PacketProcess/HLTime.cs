@@ -55,7 +55,6 @@ namespace BRADERA.PacketProcess
 
 			byte[] timer = Helper.MyArrayConverter.Int32ToByteArray((int)((dateTime.Ticks - new DateTime(dateTime.Year, 1, 1).Ticks) / TimeSpan.TicksPerSecond));
 
-			retVal = new byte[8];
 			retVal[0] = date[0];
 			retVal[1] = date[1];
 			retVal[2] = (byte)0;
