@@ -43,7 +43,6 @@ namespace BRADERA.GUI
         private MenuItem mnuOpenScript;
         private ToolBarButton tbOpenScript;
         private ScriptLoader loader;
-        private bool scriptRestarted;
 
 		#region Constructor
         /// <summary>
@@ -53,8 +52,8 @@ namespace BRADERA.GUI
         {
             InitializeComponent();
             this.app = app;
-            // Scripts stay stopped while this dialog is open. Both the OK and Cancel buttons call
-            // RunScript before closing to start them again.
+            // Scripts stay stopped while this dialog is open. Closing it, by any path, starts
+            // them again.
             this.app.ScriptBootMgr.StopScript();
             this.loader = new ScriptLoader(app);
             InitializeList();
@@ -367,9 +366,7 @@ namespace BRADERA.GUI
 
         private void CanncelBtn_Click(object sender, EventArgs e)
         {
-            // Restarts the scripts without saving, so the last saved check states apply again.
-            this.app.ScriptBootMgr.RunScript();
-            this.scriptRestarted = true;
+            // Closes without saving, so the last saved check states apply when the scripts restart.
             this.Close();
         }
 
@@ -571,10 +568,8 @@ namespace BRADERA.GUI
                     ((ScriptViewItem)this.ScriptView.Items[i]).SaveConfig();
                 }
             }
-            // Restart only after every item has saved its config, so the scripts that start are
-            // the ones the user just checked.
-            this.app.ScriptBootMgr.RunScript();
-            this.scriptRestarted = true;
+            // Every item has saved its config before the close restarts the scripts, so the scripts
+            // that start are the ones the user just checked.
             this.Close();
         }
 
@@ -598,11 +593,7 @@ namespace BRADERA.GUI
         {
             // Runs on every close path, including OK, Cancel and the title bar.
             WindowPositionSetting.Save(this, "ScriptSettingForm");
-            if (!this.scriptRestarted)
-            {
-                this.app.ScriptBootMgr.RunScript();
-                this.scriptRestarted = true;
-            }
+            this.app.ScriptBootMgr.RunScript();
         }
     }
 }
