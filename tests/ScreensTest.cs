@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using BRADERA.AutoComplete;
 using BRADERA.GUI;
+using BRADERA.HLIconExtractor;
 using Xunit;
 
 namespace BRADERA.Tests
@@ -105,6 +106,33 @@ namespace BRADERA.Tests
                         });
                     Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), box.Text);
                 });
+        }
+
+        // The icons' cache in Option\ is used while IconFile.bin holds hotline.dat's length. A cache
+        // file that is gone, or a length left by a hotline.dat without icons, makes the next start read
+        // hotline.dat again.
+        [Fact]
+        public void TheIconCacheIsReadAgainFromHotlineDatWhenItDoesNotMatch()
+        {
+            string dat = Path.Combine(Application.StartupPath, "hotline.dat");
+            byte[] icons = File.ReadAllBytes(dat);
+            Func<int> open = () => { var icon = new HLIcon(); icon.OpenIconFiles(); return icon.IconCount; };
+            try
+            {
+                Assert.Equal(8, open());
+                File.Delete(Path.Combine(Application.StartupPath, "Option", "IconPositionCache.bin"));
+                Assert.Equal(8, open());
+                // Another hotline.dat, 4 bytes longer, whose one container is not "ICON".
+                byte[] none = icons.Concat(new byte[4]).ToArray();
+                none[0x30] = (byte)'X';
+                File.WriteAllBytes(dat, none);
+                Assert.Equal(0, open());
+                Assert.Equal(0, open());
+            }
+            finally
+            {
+                File.WriteAllBytes(dat, icons);
+            }
         }
 
         [Fact]

@@ -89,8 +89,8 @@ namespace BRADERA.HLIconExtractor
 			}
 			catch (Exception)
 			{
-				// A missing or unreadable length file is deleted so that the next open rebuilds
-				// the cache from hotline.dat.
+				// When the length file or a cache file is missing or unreadable, the length file is
+				// deleted so that the next open rebuilds the cache from hotline.dat.
 				try
 				{
 					FileInfo CFile = new FileInfo(Application.StartupPath + "\\Option\\IconFile.bin");
@@ -168,6 +168,12 @@ namespace BRADERA.HLIconExtractor
 			}
 			catch (Exception)
 			{
+				// A missing or unreadable cache file leaves no half-filled tables behind: the caller
+				// deletes the length file and rebuilds the cache from hotline.dat.
+				IconNumberList = new ArrayList();
+				IconPositionList = new ArrayList();
+				IconNumberToOffset = new Hashtable();
+				throw;
 			}
 			finally
 			{
@@ -209,14 +215,8 @@ namespace BRADERA.HLIconExtractor
 				{
 					try
 					{
-						using (FileStream CFS = new FileStream(Application.StartupPath + "\\Option\\IconFile.bin", FileMode.Create, FileAccess.Write))
-						{
-							BinaryWriter CBW = new BinaryWriter(CFS);
-							// The length is written before parsing starts, so a parse that fails
-							// part-way still leaves a length marker for the partial cache.
-							CBW.Write(FS.Length);
-							CBW.Close();
-						}
+						// A length marker left from an earlier file goes before parsing starts.
+						File.Delete(Application.StartupPath + "\\Option\\IconFile.bin");
 					}
 					catch (Exception)
 					{
@@ -323,6 +323,20 @@ namespace BRADERA.HLIconExtractor
 						// The map stores the index into the lists, not a file position; a
 						// duplicate icon number throws in Hashtable.Add and stops parsing there.
 						IconNumberToOffset.Add(Header.Number, IconPositionList.Count - 1);
+					}
+					try
+					{
+						using (FileStream CFS = new FileStream(Application.StartupPath + "\\Option\\IconFile.bin", FileMode.Create, FileAccess.Write))
+						{
+							BinaryWriter CBW = new BinaryWriter(CFS);
+							// The length is written only once every icon header has been read, so a
+							// parse that fails or finds no icons leaves no marker for the next start.
+							CBW.Write(FS.Length);
+							CBW.Close();
+						}
+					}
+					catch (Exception)
+					{
 					}
 				}
 			}
