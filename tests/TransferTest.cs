@@ -128,6 +128,31 @@ namespace BRADERA.Tests
             });
         }
 
+        // The part file is gone when the download completes (the completion waits for the UI thread, which
+        // the test holds): the row completes and nothing is named after it. Should the rename still be
+        // retrying after 10 s, the part file is put back so that the test ends.
+        [Fact]
+        public void ADownloadWhosePartFileIsGoneStillCompletes()
+        {
+            Run((app, items, server, save) =>
+            {
+                var data = Bytes(40000);
+                string part = Path.Combine(save, "gone.bin.hpf");
+                File.WriteAllBytes(Path.Combine(server.Files, "gone.bin"), data);
+                app.FiletransferForm.AddDownList(new[] { ":gone.bin" }, save, data.Length);
+                app.FiletransferForm.NextTransfer();
+                for (int i = 0; i < 250 && !(File.Exists(part) && new FileInfo(part).Length == data.Length); i++) Thread.Sleep(20);
+                File.Delete(part);
+                bool putBack = false;
+                var watchdog = new System.Threading.Timer(_ => { putBack = true; File.WriteAllBytes(part, data); }, null, 10000, Timeout.Infinite);
+                TestApp.WaitFor(() => All(items, FileTransferForm.ListState.DownLoadComplete), 500);
+                watchdog.Dispose();
+                Assert.False(putBack);
+                Assert.True(All(items, FileTransferForm.ListState.DownLoadComplete));
+                Assert.Empty(Directory.GetFiles(save));
+            });
+        }
+
         // With the queue setting one transfer runs at a time; each completion starts the next.
         [Fact]
         public void QueueStartsOneDownloadAtATime()

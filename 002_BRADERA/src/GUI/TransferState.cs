@@ -829,9 +829,9 @@ namespace BRADERA.GUI
 
 		/// <summary>
 		/// Drops the last four characters of the working file name, then moves the file to that
-		/// name. If the move fails, it tries name[1].ext, name[2].ext and so on until one succeeds.
-		/// For example, "song.mp3" is tried first, then "song[1].mp3". Only the numbered case
-		/// updates the list item's text.
+		/// name. While the move fails because that name is taken, it tries name[1].ext, name[2].ext
+		/// and so on. For example, "song.mp3" is tried first, then "song[1].mp3". Any other failure
+		/// leaves the working file as it is. Only the numbered case updates the list item's text.
 		/// </summary>
 		protected override void ChangeFileName()
 		{
@@ -873,7 +873,10 @@ namespace BRADERA.GUI
 				}
 				catch
 				{
-					// 変更に失敗したらカウントを増やして次を試行する
+					// 変更先が既にある時だけ、カウントを増やして次を試行する
+					string takenName = fileCount < 1 ? localFileName : newFileName;
+					if(!File.Exists(takenName) && !Directory.Exists(takenName))
+						break;
 					fileCount++;
 					continue;
 				}
