@@ -47,6 +47,15 @@ namespace BRADERA.Tests
             }
         }
 
+        // A send begun in the background that fails (an unknown body encoding) throws from EndSend.
+        [Fact]
+        public void EndSendThrowsWhenTheMailIsNotSent()
+        {
+            var mailer = new Mailer { MailTo = "friend@example.org", BodyEncoding = "no-such-encoding", SmtpServer = "127.0.0.1" };
+            IAsyncResult sending = mailer.BeginSend("body", "subject");
+            Assert.Throws<ArgumentException>(() => mailer.EndSend(sending));
+        }
+
         [Fact]
         public void SenderAddressWithoutAtIsRefused()
         {

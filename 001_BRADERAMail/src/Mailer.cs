@@ -131,9 +131,19 @@ namespace BRADERA.Mail{
 		/// </summary>
 		/// <param name="body">本文</param>
 		/// <param name="subject">題名</param>
-		public virtual void BeginSend( string body, string subject ){
+		/// <returns>EndSend に渡す送信の結果</returns>
+		public virtual IAsyncResult BeginSend( string body, string subject ){
 			// Send runs on a thread-pool thread, and cb is invoked when it finishes.
-			sendAsync.BeginInvoke( body, subject, cb, null );
+			return sendAsync.BeginInvoke( body, subject, cb, null );
+		}
+
+		/// <summary>
+		/// BeginSend で始めた送信が終わるのを待ちます。
+		/// </summary>
+		/// <param name="ar">BeginSend の戻り値</param>
+		/// <exception cref="System.Exception">メールの送信に失敗した時</exception>
+		public virtual void EndSend( IAsyncResult ar ){
+			sendAsync.EndInvoke( ar );
 		}
 
 		/// <summary>
