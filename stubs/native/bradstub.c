@@ -100,7 +100,7 @@ int ShowWindow(void *hwnd, int cmd)
 	return 0;
 }
 
-long SetWindowLong(void *hwnd, int index, long value)
+int SetWindowLong(void *hwnd, int index, int value)
 {
 	return 0;
 }

@@ -19,8 +19,8 @@ namespace BRADERA.AutoComplete
 		[DllImport("user32.dll")]
 		public static extern int ShowWindow(IntPtr hwnd,int nCmdShow);
 		[DllImport("user32.dll")]
-		public static extern long SetWindowLong(IntPtr hWnd,int nIndex,long dwNewLong);
-		private const long WS_CHILD = 0x40000000;
+		public static extern int SetWindowLong(IntPtr hWnd,int nIndex,int dwNewLong);
+		private const int WS_CHILD = 0x40000000;
 		private const int GWL_STYLE = -16;
 		private const int GWL_EXSTYLE = -20;
 		private const int WM_DESTROY = 2;
